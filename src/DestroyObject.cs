@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class DestroyObject : MonoBehaviour {
+
+    //消除时间
+    public float count;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // Setting count back to 0 from outside restarts this two-second lifetime.
+        count += Time.deltaTime;
+	    if (count >= 2f)
+        {
+            DestoryTheObject();
+        }
+	}
+
+    /// <summary>
+    /// 方法名称：DestoryTheObject()
+    /// 功  能： 销毁对象
+    /// </summary>
+    void DestoryTheObject()
+    {
+        Destroy(gameObject);
+    }
+}
