@@ -996,7 +996,7 @@ public class GameController : MonoBehaviour
     {
         if (isPlayerStart)
         {
-            ObjectInfo._instance.powerSplit.SetActive(true);
+            ObjectInfo._instance.powerSplit.gameObject.SetActive(true);
             PlayerController._instance.line.SetActive(true);
             _instance.esc = true;
             EnemyController._instance.line.SetActive(false);

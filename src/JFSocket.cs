@@ -128,7 +128,7 @@ public class JFSocket
 
             jd["Action"] = "Match";
             jd["uid"] = GameInfo.uid;
-            jd["rid"] = (int)GameInfo.currentHeroId;
+            jd["rid"] = int.Parse(GameInfo.currentHeroId);
             jd["versionId"] = GameInfo.versionId;
             // Every outgoing message is one JSON object followed by "\n". Each inbound packet has
             // the newlines stripped before parsing.

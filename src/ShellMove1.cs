@@ -50,7 +50,7 @@ public class ShellMove1 : MonoBehaviour {
 		// MoveSpeed is used only by FixedUpdate to tilt the sprite; the real motion comes from the
 		// Rigidbody velocity set at the end of Start.
 		MoveSpeed= Quaternion.Euler (new Vector3(0,0,Angle))*Vector3.right*Power;  
-	   currentAngle=Vector3.zero;
+	   this.currentAngle=Vector3.zero;
 		CameraController._intance.PositionTrace(gameObject);
 		// Names not matched here, including "shaseng", fall through to 22.
 		if (GameController._instance.player.name == "sunwukong") {
