@@ -6,10 +6,10 @@ cd "$(dirname "$0")"
 grep -q "test.game.example" /etc/hosts || echo "127.0.0.1 test.game.example www.stats.example" >> /etc/hosts
 flock /tmp/game-build.lock dotnet build Game.sln -c Release -nologo -v q > /tmp/game-build.log 2>&1 || { cat /tmp/game-build.log; exit 1; }
 server=
-if ! (exec 3<>/dev/tcp/127.0.0.1/12508) 2>/dev/null; then
+if ! ss -ltn | grep -q ":12508 "; then
   dotnet stubs/GameServer/bin/Release/net10.0/GameServer.dll ${GAMESERVER_ARGS:-} > >(sed -u 's/^/[server] /') 2>&1 &
   server=$!
-  for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/12508) 2>/dev/null && break; sleep 0.2; done
+  for _ in $(seq 50); do ss -ltn | grep -q ":12508 " && break; sleep 0.2; done
 fi
 dotnet host/bin/Release/net10.0/Host.dll
 status=$?

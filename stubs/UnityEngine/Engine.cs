@@ -306,11 +306,12 @@ namespace UnityEngine
             foreach (var go in Objects.ToList())
             {
                 if (go.destroyed || !Shown(go.transform)) continue;
+                var scale = go.transform.localScale.x == 1 ? "" : " x" + go.transform.localScale.x.ToString("0.0#");
                 foreach (var c in go.components)
                 {
-                    if (c is UI.Text text && text.enabled) lines.Add(go.name + ": " + text.text);
+                    if (c is UI.Text text && text.enabled) lines.Add(go.name + ": " + text.text + scale);
                     if (c is UI.Image image && image.enabled)
-                        lines.Add(go.name + ": [" + (image.sprite == null ? "" : image.sprite.name) + "]" + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00") : ""));
+                        lines.Add(go.name + ": [" + (image.sprite == null ? "" : image.sprite.name) + "]" + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00") : "") + scale);
                 }
             }
             return lines;
