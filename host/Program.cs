@@ -18,7 +18,8 @@ namespace Host
         public static void Main()
         {
             Scenes.RegisterAll();
-            var onLoop = new ConcurrentQueue<Action>();
+            // Work for the loop thread, in order; an entry that returns true lets a frame pass before the next one.
+            var onLoop = new ConcurrentQueue<Func<bool>>();
             bool ended = false;
             var reader = new Thread(() =>
             {
@@ -29,8 +30,8 @@ namespace Host
                     if (words.Length == 0) continue;
                     if (words[0] == "quit") break;
                     if (words[0] == "wait" && words.Length > 1 && double.TryParse(words[1], out var seconds)) Thread.Sleep(TimeSpan.FromSeconds(seconds));
-                    else if (words[0] == "look") { var shown = new ManualResetEventSlim(); onLoop.Enqueue(() => { Look(); shown.Set(); }); shown.Wait(); }
-                    else if (keys.TryGetValue(words[0], out var key)) Engine.PressKey(key);
+                    else if (words[0] == "look") { var shown = new ManualResetEventSlim(); onLoop.Enqueue(() => { Look(); shown.Set(); return false; }); shown.Wait(); }
+                    else if (keys.TryGetValue(words[0], out var key)) onLoop.Enqueue(() => { Engine.PressKey(key); return true; });
                     else Console.WriteLine("unknown word: " + words[0] + " (up down left right enter esc menu, wait N, look, quit)");
                 }
                 ended = true;
@@ -39,8 +40,9 @@ namespace Host
             reader.Start();
             Engine.RunRealtime(() =>
             {
-                while (onLoop.TryDequeue(out var action)) action();
-                return ended;
+                bool framePending = false;
+                while (!framePending && onLoop.TryDequeue(out var action)) framePending = action();
+                return ended && onLoop.IsEmpty && !framePending;
             });
             Engine.FinishRequests(5000);
         }

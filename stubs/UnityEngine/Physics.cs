@@ -45,7 +45,7 @@ namespace UnityEngine
         {
             var colliders = Engine.Objects.ToList().SelectMany(o => o.components.OfType<Collider>()).Where(Live).ToList();
             var solid = colliders.Where(c => !c.isTrigger).ToList();
-            var swept = new Dictionary<Collider, (float x0, float y0, float x1, float y1)>();
+            var moved = new Dictionary<Collider, Vector3>();
 
             foreach (var rb in Engine.Objects.ToList().SelectMany(o => o.components.OfType<Rigidbody>()).Where(r => !r.destroyed && r.gameObject.activeInHierarchy))
             {
@@ -69,18 +69,13 @@ namespace UnityEngine
                     if (top != null) { to.y += top.Value - b.y0; rb.velocity = new Vector3(rb.velocity.x, 0, rb.velocity.z); }
                 }
                 t.position = to;
-                foreach (var c in rb.gameObject.GetComponentsInTree())
-                {
-                    var delta = to - from;
-                    var now = c.Box(c.transform.position); var before = c.Box(c.transform.position - delta);
-                    swept[c] = (System.Math.Min(now.x0, before.x0), System.Math.Min(now.y0, before.y0), System.Math.Max(now.x1, before.x1), System.Math.Max(now.y1, before.y1));
-                }
+                foreach (var c in rb.gameObject.GetComponentsInTree()) moved[c] = to - from;
             }
 
-            // Triggers: two live colliders begin to overlap, one a trigger, one moved by a rigidbody.
-            var boxes = colliders.ToDictionary(c => c, c => swept.TryGetValue(c, out var s) ? s : c.Box(c.transform.position));
-            var now2 = new HashSet<(Collider, Collider)>();
-            var events = new List<(Collider, Collider)>();
+            // Triggers: two live colliders begin to overlap, one a trigger, one with a rigidbody. Along the step's
+            // motion, a moving collider enters only what it meets first (ties together), as a frame would show it.
+            var contact = new Dictionary<(Collider, Collider), float>();
+            var first = new Dictionary<Collider, float>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
@@ -88,13 +83,18 @@ namespace UnityEngine
                     if (!p.isTrigger && !q.isTrigger) continue;
                     Rigidbody bp = p.body, bq = q.body;
                     if ((bp == null && bq == null) || bp == bq) continue;
-                    var a = boxes[p]; var b = boxes[q];
-                    if (a.x1 <= b.x0 || b.x1 <= a.x0 || a.y1 <= b.y0 || b.y1 <= a.y0) continue;
-                    now2.Add((p, q));
-                    if (!touching.Contains((p, q))) events.Add((p, q));
+                    var f = FirstContact(p, q, moved);
+                    if (f == null) continue;
+                    contact[(p, q)] = f.Value;
+                    if (touching.Contains((p, q))) continue;
+                    foreach (var c in new[] { p, q })
+                        if (moved.ContainsKey(c)) first[c] = first.TryGetValue(c, out var g) ? System.Math.Min(g, f.Value) : f.Value;
                 }
-            touching.Clear();
-            touching.UnionWith(now2);
+            var events = contact.Where(e => !touching.Contains(e.Key)
+                && (!first.TryGetValue(e.Key.Item1, out var f1) || e.Value <= f1) && (!first.TryGetValue(e.Key.Item2, out var f2) || e.Value <= f2))
+                .Select(e => e.Key).ToList();
+            touching.RemoveWhere(pair => !contact.ContainsKey(pair));
+            touching.UnionWith(events);
             foreach (var (p, q) in events)
             {
                 if (!Live(p) || !Live(q)) continue;
@@ -102,6 +102,20 @@ namespace UnityEngine
                 var bp = p.body; if (bp != null && bp.gameObject != p.gameObject) Send(bp.gameObject, q);
                 var bq = q.body; if (bq != null && bq.gameObject != q.gameObject) Send(bq.gameObject, p);
             }
+        }
+
+        // The first of nine points along the step (0 = its start) at which the two boxes overlap, or null.
+        static float? FirstContact(Collider p, Collider q, Dictionary<Collider, Vector3> moved)
+        {
+            moved.TryGetValue(p, out var dp); moved.TryGetValue(q, out var dq);
+            int samples = dp == Vector3.zero && dq == Vector3.zero ? 0 : 8;
+            for (int k = 0; k <= samples; k++)
+            {
+                float back = samples == 0 ? 0 : 1 - (float)k / samples;
+                var a = p.Box(p.transform.position - dp * back); var b = q.Box(q.transform.position - dq * back);
+                if (a.x1 > b.x0 && b.x1 > a.x0 && a.y1 > b.y0 && b.y1 > a.y0) return samples == 0 ? 1 : (float)k / samples;
+            }
+            return null;
         }
 
         static void Send(GameObject to, Collider other)
