@@ -159,7 +159,7 @@ namespace Host
             var hero = HeroBody(name, enemy ? "Enemy" : "Play");
             var t = hero.transform;
             var prefix = enemy ? "Enemy" : "";
-            // The head is the upper half, so that a shell coming down (under 50 a second) meets it alone in its step.
+            // The head is the upper half of the body, the trunk and the foot share the lower half.
             Box(Obj("head", t, new Vector3(0, 1.5f, 0), prefix + "Head"), Vector3.zero, new Vector3(1, 1, 1), true);
             Box(Obj("trunk", t, new Vector3(0, 0.725f, 0), prefix + "Hrunk"), Vector3.zero, new Vector3(1, 0.55f, 1), true);
             Box(Obj("foot", t, new Vector3(0, 0.225f, 0), prefix + "Foot"), Vector3.zero, new Vector3(1, 0.45f, 1), true);
