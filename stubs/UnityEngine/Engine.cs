@@ -29,7 +29,6 @@ namespace UnityEngine
         static object pendingScene;
 
         public static string SceneName { get; private set; }
-        public static int SceneIndex { get; private set; } = -1;
         public static bool QuitRequested { get; internal set; }
         public static string ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -144,7 +143,7 @@ namespace UnityEngine
         internal static void AddTimer(MonoBehaviour owner, string method, float delay, float repeat) =>
             timers.Add(new Timer { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
         internal static void After(float delay, Action action) => timers.Add(new Timer { action = action, due = Time.time + delay, repeat = -1 });
-        internal static void CancelTimers(MonoBehaviour owner, string method) => timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
+        internal static void CancelTimers(MonoBehaviour owner, string method) => timers.RemoveAll(t => t.owner == (object)owner && t.method == method);
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -203,7 +202,6 @@ namespace UnityEngine
             foreach (var go in Objects.Where(o => o.transform.parent == null && !o.keep).ToList()) DestroyNow(go);
             timers.RemoveAll(t => t.owner != null && t.owner.destroyed);
             SceneName = scenes[index].name;
-            SceneIndex = index;
             Debug.Log("Loading scene " + SceneName);
             var made = Build(() => { scenes[index].build(); return null; }, out _);
             foreach (var go in made) if (go.activeInHierarchy) AwakeTree(go);

@@ -158,12 +158,10 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Engine.AddTimer(this, methodName, time, -1);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddTimer(this, methodName, time, repeatRate);
         public void CancelInvoke(string methodName) => Engine.CancelTimers(this, methodName);
-        public void CancelInvoke() => Engine.CancelTimers(this, null);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         // Only coroutines started by name stop by name, and the scripts start none that way.
         public void StopCoroutine(string methodName) { }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
         public static void print(object message) => Debug.Log(message);
     }

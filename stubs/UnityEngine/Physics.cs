@@ -45,6 +45,7 @@ namespace UnityEngine
         {
             var colliders = Engine.Objects.ToList().SelectMany(o => o.components.OfType<Collider>()).Where(Live).ToList();
             var solid = colliders.Where(c => !c.isTrigger).ToList();
+            var bodies = colliders.ToDictionary(c => c, c => c.body);
             var moved = new Dictionary<Collider, Vector3>();
 
             foreach (var rb in Engine.Objects.ToList().SelectMany(o => o.components.OfType<Rigidbody>()).Where(r => !r.destroyed && r.gameObject.activeInHierarchy))
@@ -61,7 +62,7 @@ namespace UnityEngine
                     float? top = null;
                     foreach (var c in solid)
                     {
-                        if (c.body == rb) continue;
+                        if (bodies[c] == rb) continue;
                         var box = c.Box(c.transform.position);
                         if (box.x1 <= a.x0 || box.x0 >= a.x1) continue;
                         if (box.y1 <= a.y0 + 0.01f && box.y1 >= b.y0 && (top == null || box.y1 > top)) top = box.y1;
@@ -81,7 +82,7 @@ namespace UnityEngine
                 {
                     Collider p = colliders[i], q = colliders[j];
                     if (!p.isTrigger && !q.isTrigger) continue;
-                    Rigidbody bp = p.body, bq = q.body;
+                    Rigidbody bp = bodies[p], bq = bodies[q];
                     if ((bp == null && bq == null) || bp == bq) continue;
                     var f = FirstContact(p, q, moved);
                     if (f == null) continue;

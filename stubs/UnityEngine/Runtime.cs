@@ -170,8 +170,7 @@ namespace UnityEngine
         public float minDistance = 1, maxDistance = 500;
         public AudioRolloffMode rolloffMode;
         public bool isPlaying { get; private set; }
-        public int timesPlayed { get; private set; }
-        public void Play() { isPlaying = true; timesPlayed++; }
+        public void Play() => isPlaying = true;
         public void Stop() { isPlaying = false; }
     }
 
