@@ -6,7 +6,9 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
+        float fill = 1;
+        /// <summary>Kept within 0..1 on every set, as Unity keeps it.</summary>
+        public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
     public class Text : Graphic
@@ -25,6 +27,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value;
+        float at;
+        /// <summary>Kept within 0..1 (the default minValue..maxValue, which nothing changes) on every set, as Unity keeps it.</summary>
+        public float value { get => at; set => at = Mathf.Clamp01(value); }
     }
 }

@@ -87,9 +87,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ATurnLeftToRunOutPassesToTheComputer()
+        public void ATurnLeftToRunOutPassesToTheComputerAndThePowerBarStopsAtFull()
         {
             Duel();
+            for (int i = 0; i < 60 && ObjectInfo._instance.powerImage.fillAmount < 1; i++) Engine.PressKey(KeyCode.RightArrow);
+            Play.Press("right");
+            Assert.Equal(1f, ObjectInfo._instance.powerImage.fillAmount);
+            Assert.True(Shown("powerValue: 100%"), "the bar stops at full");
             Assert.True(Play.Until(() => Shown("centerImage: [number0]"), 22), "the countdown runs out");
             Assert.True(Play.Until(() => CameraController._intance.targetPos?.GetComponent<EnemtShellMove>() != null, 8), "the computer fires");
         }
