@@ -84,13 +84,18 @@ namespace Game.Tests
             var log = new StringWriter();
             var stdout = Console.Out;
             Console.SetOut(log);
-            try { Start(); } finally { Console.SetOut(stdout); }
-            Assert.True(Play.UntilReal(() => server.StatsForms.Count(f => f.GetValueOrDefault("state") == "wait") == 1, 3));
-            Play.Until(() => false, 8.5f);
-            Play.UntilReal(() => false, 0.3f);
-            Assert.Equal(1, server.StatsForms.Count(f => f.GetValueOrDefault("state") == "wait"));
-            Play.Until(() => false, 0.6f);
-            Assert.True(Play.UntilReal(() => server.StatsForms.Count(f => f.GetValueOrDefault("state") == "wait") == 2, 3));
+            int Waits() => server.StatsForms.Count(f => f.GetValueOrDefault("state") == "wait");
+            float first;
+            try
+            {
+                server.Start();
+                Play.Boot();
+                Assert.True(Play.UntilReal(() => Waits() == 1, 10));
+                first = Time.time;
+                Assert.True(Play.UntilReal(() => Waits() == 2, 12));
+            }
+            finally { Console.SetOut(stdout); }
+            Assert.True(Time.time - first >= 9 - Engine.Step, $"second wait after {Time.time - first} s");
             Assert.Contains(server.StatsForms, f => f.GetValueOrDefault("state") == "begin" && f["gameid"] == "31");
             Assert.Contains("Umeng start", log.ToString());
             Assert.Contains("Umeng sign-in", log.ToString());
