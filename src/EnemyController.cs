@@ -302,9 +302,8 @@ public class EnemyController : MonoBehaviour {
 			ObjectInfo._instance.enemyAudio.clip = (AudioClip)Resources.Load("Music/Shaseng/DeadMusic");
 			break;
 		}
-		// The death clip is assigned to enemyAudio but musicAudio is what gets played here.
 		ObjectInfo._instance.bgAudio.Stop();
-		ObjectInfo._instance.musicAudio.Play();
+		ObjectInfo._instance.enemyAudio.Play();
 	}
 
 	private void HarmAudio()

@@ -164,8 +164,8 @@ public class ShellMove1 : MonoBehaviour {
 	
 
 	void OnTriggerEnter(Collider other) {
-		// isHarm is never set in this class, so this check always passes. Damage is also gated on
-		// explode == 0, and explode is never assigned either.
+		// isHarm is set by the first hit (hero part or ground), so a second collider entered before
+		// the deferred Destroy takes effect does nothing. Damage is also gated on explode == 0.
 		if(!isHarm){
 
 			switch(other.tag)
@@ -215,6 +215,7 @@ public class ShellMove1 : MonoBehaviour {
 					// Destroy takes effect at the end of the frame, so the calls after it in this
 					// method still run on this object.
 					Destroy(gameObject);
+					isHarm=true;
 
 
            AddForce(transform.position);
@@ -235,6 +236,7 @@ public class ShellMove1 : MonoBehaviour {
 		}
 					CameraController._intance.StopTrace();
 					Destroy(gameObject);
+					isHarm=true;
 						AddForce(transform.position);
 						iTween.ShakePosition(ObjectInfo._instance.mainCamera,new Vector3(0.1f,0.1f,0.1f),1f);
 						HitSound();
@@ -253,6 +255,7 @@ public class ShellMove1 : MonoBehaviour {
 						HitAudio();
 						CameraController._intance.StopTrace();
 					Destroy(gameObject);
+					isHarm=true;
 						// Unlike the head and trunk cases, the push comes from the foot collider's
 						// position, not the shell's.
 						AddForce(other.transform.position);
@@ -288,6 +291,7 @@ public class ShellMove1 : MonoBehaviour {
 
 			
 						Destroy(gameObject);
+						isHarm=true;
 						CameraController._intance.StopTrace();
 						iTween.ShakePosition(ObjectInfo._instance.mainCamera,new Vector3(0.1f,0.1f,0.1f),1f);
 						HitSound();

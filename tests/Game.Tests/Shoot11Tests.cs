@@ -22,15 +22,15 @@ namespace Game.Tests
 
         /// <summary>
         /// Turns the angle (up, down) and the power bar (left, right) to the setting whose shot, flown as the physics
-        /// flies it, comes down nearest to (x, y), and fires.
+        /// flies it, comes down nearest to (x, y), at an angle of at most maxAngle, and fires.
         /// </summary>
-        static void FireAt(float x, float y)
+        static void FireAt(float x, float y, int maxAngle = 90)
         {
             var g = GameController._instance;
             var from = PlayerController._instance.shootPos.transform.position;
             float side = g.posCount == 1 ? 1 : -1, fill = ObjectInfo._instance.powerImage.fillAmount, best = float.MaxValue;
             int angle = 0, steps = 0;
-            for (int a = -45; a <= 90; a++)
+            for (int a = -45; a <= maxAngle; a++)
                 for (int n = -20; fill + n * 0.01f < 1; n++)
                 {
                     float power = 30 + (fill + n * 0.01f - 0.3f) * 25;
@@ -62,6 +62,23 @@ namespace Game.Tests
             Assert.True(Play.Until(() => !CameraController._intance.targetPos, 5), "its shell lands");
             Assert.True(Play.Until(() => Shown("valueBg: [valueBg]") && g.esc, 5), "the player's turn again");
             Assert.False(Shown("feng_you0:"), "the wind changed");
+        }
+
+        [Fact]
+        public void AShellMeetingHeadAndTrunkAtOnceHarmsOnceAndTheDeathClipPlaysOnTheEnemysSource()
+        {
+            Duel();
+            var enemy = EnemyController._instance;
+            enemy.hp = 25; // the duel's last hit
+            var at = enemy.transform.position;
+            // A low shot that comes in from the side at the height where the head meets the trunk.
+            FireAt(at.x - 0.75f, at.y + 1, 30);
+            Assert.True(Play.Until(() => enemy.hp < 25, 4), "the shell hits");
+            Play.Until(() => false, 0.5f);
+            Assert.Equal(0, enemy.hp);
+            Assert.True(Shown("harmShowText: -25"), "the head's damage alone is shown");
+            Assert.Equal("DeadMusic", ObjectInfo._instance.enemyAudio.clip.name);
+            Assert.True(ObjectInfo._instance.enemyAudio.isPlaying, "the death clip plays");
         }
 
         [Fact]
