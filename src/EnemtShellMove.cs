@@ -57,8 +57,6 @@ public class EnemtShellMove : MonoBehaviour
 
         Angle = EnemyAIController._instance.Angle;
 
-        //根据初始化角度和动力计算每一帧弹丸的位移
-        MoveSpeed = Quaternion.Euler(new Vector3(0, 0, Angle)) * Vector3.right * Power;
         //初始化弹丸弧度
         currentAngle = Vector3.zero;
 
@@ -109,7 +107,8 @@ public class EnemtShellMove : MonoBehaviour
         // left, and 45 goes up and left in equal parts.
         float z = GameObject.FindGameObjectWithTag("paowuxian").transform.rotation.eulerAngles.z + Angle ;
         z = Mathf.Deg2Rad * z;  //转为弧度
-        GetComponent<Rigidbody>().velocity = new Vector2(-Mathf.Sin(z), Mathf.Cos(z)) * Power * 0.95f;  //发射速度为定值
+        // MoveSpeed, from which FixedUpdate tilts the shell, is the launch velocity itself.
+        GetComponent<Rigidbody>().velocity = MoveSpeed = new Vector2(-Mathf.Sin(z), Mathf.Cos(z)) * Power * 0.95f;  //发射速度为定值
 
 
     }
@@ -147,7 +146,7 @@ public class EnemtShellMove : MonoBehaviour
 
             default: break;
         }
-        ObjectInfo._instance.enemyAudio.Play();
+        ObjectInfo._instance.playerAudio.Play();
     }
 
     void HitSound()
@@ -219,8 +218,10 @@ public class EnemtShellMove : MonoBehaviour
                     }
 
                     // Destroy takes effect after the current frame, so the rest of this handler
-                    // still runs on this shell.
+                    // still runs on this shell; explode keeps a second part entered meanwhile from
+                    // harming again.
                     Destroy(gameObject);
+                    explode = 1;
                     CameraController._intance.StopTrace();
 
 
@@ -273,6 +274,7 @@ public class EnemtShellMove : MonoBehaviour
                     partDamage = 12f;
 
                     Destroy(gameObject);
+                    explode = 1;
                     CameraController._intance.StopTrace();
 
                     if (this.name == "bianpao(Clone)")
@@ -300,6 +302,7 @@ public class EnemtShellMove : MonoBehaviour
                     partDamage = 8f;
 
                     Destroy(gameObject);
+                    explode = 1;
                     CameraController._intance.StopTrace();
 
                     if (this.name == "bianpao(Clone)")

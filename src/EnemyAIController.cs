@@ -66,16 +66,17 @@ public class EnemyAIController : MonoBehaviour {
         //判断正负+-
         count = Random.Range(1,3);
         // The chance of error falls with index: index 0 errs on errorRange 1 to 10 (10 of 11), and
-        // index 5 never does. The miss is gameDifficulty degrees, with its sign taken from count.
+        // index 5 never does. The miss is numberRange degrees (3, 2 or 1: fewer at a higher
+        // difficulty), with its sign taken from count.
         if (errorRange > index * 2)
         {
             if (count == 1)
             {
-                Angle = angle + gameDifficulty;
+                Angle = angle + numberRange;
             }
             else
             {
-                Angle = angle - gameDifficulty;
+                Angle = angle - numberRange;
             }
         }
         else if(errorRange <= index * 2)

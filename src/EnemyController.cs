@@ -268,14 +268,13 @@ public class EnemyController : MonoBehaviour {
 	/// </summary>
 	public void Thrust(Vector3 pos){
 		if (pos.x < this.transform.position.x - 0.5f) {
-			// Checks x + 1 although the move is 2, so the final position can reach just past 37.
-			if (this.transform.position.x + 1 >= 38) {
+			if (this.transform.position.x + 2 >= 38) {
 				iTween.MoveTo (this.gameObject, new Vector3 (this.transform.position.x, this.transform.position.y, this.transform.position.z), 2f);
 			} else {
 				iTween.MoveTo (this.gameObject, new Vector3 (this.transform.position.x + 2, this.transform.position.y, this.transform.position.z), 2f);
 			}
 		}else if(pos.x > this.transform.position.x +0.5f){
-			if (this.transform.position.x - 1< -31) {
+			if (this.transform.position.x - 2< -31) {
 				iTween.MoveTo (this.gameObject, new Vector3 (this.transform.position.x, this.transform.position.y, this.transform.position.z), 2f);
 			} else {
 				iTween.MoveTo (this.gameObject, new Vector3 (this.transform.position.x - 2, this.transform.position.y, this.transform.position.z), 2f);

@@ -131,11 +131,12 @@ public class PlayerController : MonoBehaviour
         }
         else
         {
-            // Exact float equality: hp driven below 0 by damage never matches, so this only
-            // retriggers after a fall set hp to 0.
-            if (hp == 0)
+            // Giving up sets hp to 0 without PlayerHarm; this plays the death once (isFirst), not
+            // every frame. Exact float equality: hp driven below 0 by damage never matches.
+            if (hp == 0 && isFirst)
             {
                 GetComponent<Animator>().SetTrigger("isdead");
+                isFirst = false;
             }
         }
 
@@ -400,7 +401,7 @@ public class PlayerController : MonoBehaviour
         // position instead. Hits within 0.5 units do nothing.
         if (pos.x < transform.position.x - 0.5f)
         {
-            if (transform.position.x + 1f >= 38)
+            if (transform.position.x + 2f >= 38)
             {
                 //敌人在左方
                 iTween.MoveTo(gameObject, new Vector3(transform.position.x, transform.position.y, transform.position.z), 2f);
@@ -413,7 +414,7 @@ public class PlayerController : MonoBehaviour
         }
         else if (pos.x > transform.position.x + 0.5f)
         {
-            if (transform.position.x - 1f <= -31f)
+            if (transform.position.x - 2f <= -31f)
             {
                 //敌人在右方
                 iTween.MoveTo(gameObject, new Vector3(transform.position.x, transform.position.y, transform.position.z), 2f);

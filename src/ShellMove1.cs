@@ -47,9 +47,6 @@ public class ShellMove1 : MonoBehaviour {
 		_instance = this;
 		Power=GameController._instance.deliverPower;
 		Angle=GameController._instance.deliverAngle;
-		// MoveSpeed is used only by FixedUpdate to tilt the sprite; the real motion comes from the
-		// Rigidbody velocity set at the end of Start.
-		MoveSpeed= Quaternion.Euler (new Vector3(0,0,Angle))*Vector3.right*Power;  
 	   this.currentAngle=Vector3.zero;
 		CameraController._intance.PositionTrace(gameObject);
 		// Names not matched here, including "shaseng", fall through to 22.
@@ -85,7 +82,8 @@ public class ShellMove1 : MonoBehaviour {
 		currentAngle=0.01745329f*currentAngle;
 		// (-sin, cos) treats 0 as straight up, turning counterclockwise. For example, 90 degrees
 		// gives (-1, 0) times Power, a throw to the left.
-		GetComponent<Rigidbody>().velocity =new Vector2(-Mathf. Sin(currentAngle),Mathf.Cos(currentAngle))*Power*1;
+		// MoveSpeed, used only by FixedUpdate to tilt the sprite, is this launch velocity itself.
+		GetComponent<Rigidbody>().velocity =MoveSpeed= new Vector2(-Mathf. Sin(currentAngle),Mathf.Cos(currentAngle))*Power*1;
 	}
 
 	void FixedUpdate () {  
