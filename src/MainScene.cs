@@ -310,7 +310,7 @@ public class MainScene :Windows {
             if (MatchingBg.activeSelf)
             {
                  // The first Esc while matching opens the quit dialog, and a second Esc closes it
-                 // again.
+                 // again and goes on waiting, as its first button does.
                  Matchesc++;
                 if (!quiteMatchBg.gameObject.activeSelf)
                 {
@@ -322,6 +322,7 @@ public class MainScene :Windows {
                 if (Matchesc == 2 && quiteMatchBg.gameObject.activeSelf)
                 {
                     quiteMatchBg.gameObject.SetActive(false);
+                    DuizhanQueding = 1;
                     Matchesc = 0;
                     Xinshouesc = 0;
                     Fankuiesc = 0;
