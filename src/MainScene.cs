@@ -239,6 +239,7 @@ public class MainScene :Windows {
                         Xinshouesc = 0;
                         Fankuiesc = 0;
                      Fankuigonggao=2;
+                        CancelInvoke("AI");
                         JFSocket.GetInstance().Disconnect();
                         quiteMatchBg.gameObject.SetActive(false);
                         MatchingBg.gameObject.SetActive(false);
@@ -421,14 +422,14 @@ public class MainScene :Windows {
 		}
         if(MatchingBg.gameObject.activeSelf){
             // When matchmaking falls back to AI, client 1 loads the AI scene right away, while
-            // client 2 waits 5 seconds. Invoke is scheduled on every frame this holds true, so
-            // AI() can run more than once.
+            // client 2 takes the flag and waits 5 seconds, so AI() is scheduled once.
             if (isMatch && JFSocket.GetInstance().goToAI && GameInfo.client==1)
             {
                 gotoNextPage("Shoot11");
                 MainScript.instance.matchSend(57);
                 Umeng.Analytics.Event("piPei2");
             }else if(isMatch && JFSocket.GetInstance().goToAI && GameInfo.client==2){
+                JFSocket.GetInstance().goToAI = false;
                 Invoke("AI",5);
             }
             }
