@@ -408,11 +408,14 @@ public class MainScene :Windows {
                 quiteMatchBg.btns[quiteMatchBg.currentNum].Select();
             }
         }
-        // When the socket is flagged as lost, matching is hidden once and the flag is re-armed.
+        // When the socket is flagged as lost, matching is hidden and ended once and the flag is
+        // re-armed.
         if (!GameInfo.isClientSocket)
         {
             GameInfo.isClientSocket = true;
             MatchingBg.SetActive(false);
+            isMatch = false;
+            DuizhanQueding = 0;
         }
 		if(GameInfo.isBeginLoadMap){//开始加载地图
 			GameInfo.isBeginLoadMap=false;
