@@ -17,7 +17,8 @@ public class CallServer : MonoBehaviour {
 	{
 		//判断是否设备登陆
 		if (GameInfo.isLogin) {
-			// Cleared before the request so that a later Awake does not log in again.
+			// Cleared before the request so that a later Awake does not log in again; a failed
+			// request sets it again.
 			GameInfo.isLogin = false;
 			userDeviceLogin();
 		}
@@ -42,9 +43,10 @@ public class CallServer : MonoBehaviour {
 		// Waits until the request completes.
 		yield return w;
 		
-		// On error, isLoginOk is left unchanged and nothing retries.
+		// On error, isLoginOk is left unchanged and the next Awake logs in again.
 		if (w.error != null) {
 			Debug.Log ("error");
+			GameInfo.isLogin = true;
 		} else {
 			JsonData jarr = JsonMapper.ToObject(w.text);
 			Debug.Log (""+w.text);
