@@ -33,7 +33,8 @@ public class MyInfo{
 		// set.
 		this.id = int.Parse(data["id"].ToString());
 
-		// role_list is appended to, never cleared, so a second call duplicates its entries.
+		// role_list is cleared first, so a second call replaces its entries.
+		this.role_list.Clear();
 		for (int i = 0; i < data ["role_list"].Count; i ++) {
 			this.role_list.Add(int.Parse(data ["role_list"][i].ToString()));
 		}
