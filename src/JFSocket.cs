@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Text;
+using System.IO;
 using System.Runtime.InteropServices;
 using LitJson;
 
@@ -277,6 +278,7 @@ public class JFSocket
     private void ReceiveSorket()
     {
         string recvStr;
+        StreamReader reader = null;
 
         while (true)
         {
@@ -292,25 +294,19 @@ public class JFSocket
 
             try
             {
-                // Each Receive reads up to 1024 bytes and treats them as one whole message. A JSON
-                // line split across two reads, or two lines in one read, is not reassembled and
-                // will fail to parse.
-                byte[] recvbytes = new byte[1024];
-                int len = clientSocket.Receive(recvbytes);
-                // Zero bytes means the server closed the connection. The socket is closed here but
+                // Each message is one UTF-8 JSON line, as SendMessage writes them; the reader puts
+                // back together a line split across reads and parts lines that came in one read.
+                reader = reader ?? new StreamReader(new NetworkStream(clientSocket), Encoding.UTF8);
+                recvStr = reader.ReadLine();
+                // No line means the server closed the connection. The socket is closed here but
                 // kept referenced, and GameInfo.isClientSocket is left unchanged.
-                if (len <= 0)
+                if (recvStr == null)
                 {//服务器断开  
                     clientSocket.Close();
                     break;
                 }
-                // The buffer is always 1024 bytes long, so this test is always true. The length
-                // actually received is len.
-                if (recvbytes.Length > 2)
+                if (recvStr.Length > 2)
                 {
-                    // Decodes with Encoding.Default, while SendMessage encodes with UTF8. Removing
-                    // every "\n" also joins any lines that came in the same read.
-                    recvStr = Encoding.Default.GetString(recvbytes, 0, len).Replace("\n", string.Empty);
                     Debug.Log(recvStr);
                     JsonData j_Data = JsonMapper.ToObject(recvStr);
                     // Every message must carry "service". A missing key or bad JSON throws, and
@@ -498,9 +494,7 @@ public class JFSocket
                                 GameConfigure.serverInfo.myHeroInfo.myPos = GameInfo.stringToVector3(j_Data["mpos"].ToString());
                                 if (GameConfigure.serverInfo.myHeroInfo.haters <= 0)//游戏结束
                                 {
-                                    // On this losing branch isGameOver is set to false, while the
-                                    // winning branch in "attack_success" sets it to true.
-                                    GameInfo.isGameOver = false;
+                                    GameInfo.isGameOver = true;
                                     GameInfo.isWin = false;
                                     Debug.Log("lose");
                                     Disconnect();
@@ -880,13 +874,14 @@ public class JFSocket
     /// </summary>  
     public void Closed()
     {
-        // Shutdown is attempted only on a connected socket. Either way the reference is cleared,
-        // so later calls that use clientSocket without a null check will throw.
+        // Shutdown is attempted only on a connected socket, and any socket is closed, a pending
+        // connect too. Either way the reference is cleared, so later calls that use clientSocket
+        // without a null check will throw.
         if (clientSocket != null && clientSocket.Connected)
         {
             clientSocket.Shutdown(SocketShutdown.Both);//禁止发送和接受数据
-            clientSocket.Close();
         }
+        if (clientSocket != null) clientSocket.Close();
         clientSocket = null;
     }
 }
