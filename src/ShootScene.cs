@@ -294,6 +294,7 @@ public class ShootScene: Windows {
 			Zhandouesc = Zhandouesc+1;
 			base.addEventEscBtn();
 			if(!isControllable){
+				Zhandouesc = 0;
 				return;
 			}
 			if(wolp.gameObject.activeSelf){
@@ -352,10 +353,10 @@ public class ShootScene: Windows {
 		public GameObject myPlayer;
 		public GameObject enemyPlayer;
 		/// <summary>
-		/// Pausing the app is treated as a loss and drops the connection.
+		/// Pausing the app is treated as a loss and drops the connection; resuming is not.
 		/// </summary>
-		IEnumerator OnApplicationPause(){
-			isParse = true;
+		IEnumerator OnApplicationPause(bool pause){
+			isParse = pause;
 			if(isParse){
 				isParse = false;
 				GameInfo.isGameOver = true;
@@ -403,7 +404,7 @@ public class ShootScene: Windows {
 			GameInfo.isGameOver = true;
 			GameInfo.isWin = false;
 			JFSocket.GetInstance().Disconnect();
-		}else if(enemyPlayer.transform.position.y<-20){
+		}else if(enemyPlayer!=null&&enemyPlayer.transform.position.y<-20){
 			GameInfo.isGameOver = true;
 			GameInfo.isWin = true;
 		}
@@ -455,7 +456,6 @@ public class ShootScene: Windows {
 		}else {
 			isControllable = false;
 			if (JFSocket.GetInstance().started && myPlayer.GetComponent<PlayersController> ().line.activeSelf == false) {
-				Invoke ("CountDown", 1);
 				timeTimer = GameInfo.downTime;
 				Invoke ("NumberShow", 0f);
 				InvokeRepeating ("CountDown", 1f, 1f);
