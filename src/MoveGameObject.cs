@@ -22,14 +22,15 @@ public class MoveGameObject : MonoBehaviour {
 	 * 设置移动到某坐标
 	 * */
 	public void gotoVector3(Vector3 vect,float time,Action backFun){
-		// Each call schedules its own overMove, and every run calls whichever callback was stored
-		// last.
+		// A new call takes over from a move still under way: its overMove is cancelled, so only
+		// the newest callback runs, once, when the newest move is done.
 		this.returnFun = backFun;
 		Debug.Log (this.returnFun);
 		// overMove is scheduled by name after the tween's duration, so the callback fires when the
 		// move should be done; renaming overMove breaks this without an error.
 		iTween.MoveTo (this.gameObject, vect, time);
 		//延迟执行
+		this.CancelInvoke("overMove");
 		this.Invoke("overMove",time);
 	}
 

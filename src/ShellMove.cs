@@ -51,8 +51,6 @@ public class ShellMove : MonoBehaviour {
         //设置初始速度
         float Angle = myInfo.angle;
         float Power = myInfo.power;
-        // Half the power is used as the speed, so power 100 fires at 50 units per second.
-        MoveSpeed = Quaternion.Euler(new Vector3(0, 0, Angle)) * Vector3.right * Power * 0.5f;
         currentAngle = Vector3.zero;
         target = _info.pk_pos;
         // The launch angle adds the rotation of the "paowuxian" object to the shooter's angle. An
@@ -61,7 +59,9 @@ public class ShellMove : MonoBehaviour {
         //将角度转换成弧度
         degree = 0.017453292f * degree;
         // With degree in radians, the direction is (-sin, cos), so 0 degrees points straight up.
-        GetComponent<Rigidbody>().velocity = new Vector2(-Mathf.Sin(degree),Mathf.Cos(degree)) * Power * 0.5f;
+        // Half the power is used as the speed, so power 100 fires at 50 units per second. The
+        // tilt follows this same velocity.
+        GetComponent<Rigidbody>().velocity = MoveSpeed = new Vector2(-Mathf.Sin(degree),Mathf.Cos(degree)) * Power * 0.5f;
         
     }
     void FixedUpdate()
@@ -127,6 +127,12 @@ public class ShellMove : MonoBehaviour {
     #region 碰撞检测
     void OnTriggerEnter(Collider other)
     {
+        // A shell hits once: what else it meets in the same step, after its collider is off, is
+        // left alone.
+        if (!this.gameObject.GetComponent<CapsuleCollider>().enabled)
+        {
+            return;
+        }
         Debug.Log(other.tag);
         GameInfo.isMove = true;
         // Heroes are snapped to the positions the server last sent, both before and after impact
@@ -203,8 +209,8 @@ public class ShellMove : MonoBehaviour {
             case "Ground":
                 this.gameObject.GetComponent<CapsuleCollider>().enabled = false;
                 // A ground hit counts as a hero hit only when the recorded time string matches the
-                // hero-hit time to the second. Then the attacker's Attack is reported straight
-                // away, so partDamage keeps whatever value it already had.
+                // hero-hit time to the second. A hero hit turns this shell's collider off, so the
+                // check at the top leaves a later ground hit alone and time is still null here.
                 time1 = System.DateTime.Now.ToString();
                 if (time == time1)
                 {
