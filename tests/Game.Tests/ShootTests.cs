@@ -1,6 +1,8 @@
 // J6 (matching) and J7 (the online duel) through the start's scenes and the stand-in server in process; the other
 // player is a plain socket speaking the match protocol (one JSON object a line).
+using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -115,6 +117,37 @@ namespace Game.Tests
             Play.Press("enter");
             Assert.True(Play.UntilReal(() => Engine.SceneName == "Shoot11", 4));
             Assert.True(Play.UntilReal(() => server.StatsForms.Any(f => f.GetValueOrDefault("pkMatchid") == "57"), 3));
+        }
+
+        [Fact]
+        public void LinesJoinedOrSplitByTheStreamAreEachRead()
+        {
+            // The match port is a plain socket here: two lines in one write, the second split over two writes.
+            server.Stop(); server.MatchPort = 12509; server.Start();
+            var port = new TcpListener(IPAddress.Loopback, 12508);
+            port.Start();
+            new Thread(() =>
+            {
+                using var c = port.AcceptSocket();
+                c.Send(Encoding.UTF8.GetBytes("{\"service\":\"connect\",\"client_id\":\"1\"}\n{\"service\":"));
+                Thread.Sleep(300);
+                c.Send(Encoding.UTF8.GetBytes("\"wait\"}\n"));
+                Thread.Sleep(3000);
+            }) { IsBackground = true }.Start();
+            Match();
+            port.Stop();
+        }
+
+        [Fact]
+        public void TheOtherLeavingBeforeItsHeroShowsIsAWin()
+        {
+            Match();
+            Assert.Equal("pk_matchd", BotMatch());
+            Send(new { Action = "Init" });
+            Got("start");
+            Assert.True(Play.UntilReal(() => ShootScene.instance?.myPlayer != null, 5));
+            bot.Close();
+            Assert.True(Play.UntilReal(() => Shows("wolp: [win]"), 3));
         }
 
         [Fact]
