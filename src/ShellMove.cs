@@ -127,9 +127,9 @@ public class ShellMove : MonoBehaviour {
     #region 碰撞检测
     void OnTriggerEnter(Collider other)
     {
-        // A shell hits once: what else it meets in the same step, after its collider is off, is
+        // A shell hits once: once its explosion is made, what else it meets in the same step is
         // left alone.
-        if (!this.gameObject.GetComponent<CapsuleCollider>().enabled)
+        if (go != null)
         {
             return;
         }
@@ -209,8 +209,8 @@ public class ShellMove : MonoBehaviour {
             case "Ground":
                 this.gameObject.GetComponent<CapsuleCollider>().enabled = false;
                 // A ground hit counts as a hero hit only when the recorded time string matches the
-                // hero-hit time to the second. A hero hit turns this shell's collider off, so the
-                // check at the top leaves a later ground hit alone and time is still null here.
+                // hero-hit time to the second. The check at the top leaves a ground hit after a
+                // hero hit alone, so time is still null here.
                 time1 = System.DateTime.Now.ToString();
                 if (time == time1)
                 {
