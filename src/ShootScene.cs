@@ -456,9 +456,11 @@ public class ShootScene: Windows {
 		}else {
 			isControllable = false;
 			if (JFSocket.GetInstance().started && myPlayer.GetComponent<PlayersController> ().line.activeSelf == false) {
+				// The one-shot tick comes at 1 s and the repeating ones from 2 s: one tick a second.
+				Invoke ("CountDown", 1);
 				timeTimer = GameInfo.downTime;
 				Invoke ("NumberShow", 0f);
-				InvokeRepeating ("CountDown", 1f, 1f);
+				InvokeRepeating ("CountDown", 2f, 1f);
 				JFSocket.GetInstance ().started = false;
 			}
 			if (JFSocket.GetInstance ().arrow && GameInfo.isarrow && enemyPlayer.GetComponent<PlayersController> ().line.activeSelf == false) {		//对方箭头----------------------------------
