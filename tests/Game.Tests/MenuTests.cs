@@ -151,18 +151,5 @@ namespace Game.Tests
             Assert.False(Shown("quiteGameBg"));
             Assert.False(Engine.QuitRequested);
         }
-
-        [Fact]
-        public void EscTwiceWhileMatchingGoesOnWaitingSoEnterMatchesNoSecondTime()
-        {
-            server.MatchWaitSeconds = 3;
-            Start();
-            Play.Press("enter", "enter");
-            Assert.True(Play.UntilReal(() => GameConfigure.serverInfo.service == "wait", 5));
-            Play.Press("esc", "esc", "enter");
-            Assert.True(Shown("MatchingBg") && !Shown("quiteMatchBg"));
-            Assert.True(Play.UntilReal(() => Engine.SceneName != "MainScene", 6));
-            Assert.Equal("Shoot11", Engine.SceneName);   // a lone player, not matched with itself
-        }
     }
 }

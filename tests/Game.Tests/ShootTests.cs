@@ -120,6 +120,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EscTwiceWhileMatchingGoesOnWaitingSoEnterMatchesNoSecondTime()
+        {
+            server.MatchWaitSeconds = 3;
+            Match();
+            Play.Press("esc", "esc", "enter");
+            Assert.True(Active("MatchingBg") && !Active("quiteMatchBg"));
+            Assert.True(Play.UntilReal(() => Engine.SceneName != "MainScene", 6));
+            Assert.Equal("Shoot11", Engine.SceneName);   // a lone player, not matched with itself
+        }
+
+        [Fact]
         public void LinesJoinedOrSplitByTheStreamAreEachRead()
         {
             // The match port is a plain socket here: two lines in one write, the second split over two writes.
