@@ -7,7 +7,7 @@ public class CameraController : MonoBehaviour
     //距离
     public Vector3 offset;
 
-    public static CameraController _intance;
+    public static CameraController _instance;
 
     //判断相机是否开始跟踪
     private bool isTrace;
@@ -57,7 +57,7 @@ public class CameraController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _intance = this;
+        _instance = this;
     }
 
     // Update is called once per frame

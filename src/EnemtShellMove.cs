@@ -60,7 +60,7 @@ public class EnemtShellMove : MonoBehaviour
         //初始化弹丸弧度
         currentAngle = Vector3.zero;
 
-        CameraController._intance.PositionTrace(gameObject);
+        CameraController._instance.PositionTrace(gameObject);
 
         if (GameController._instance.enemy.name == "sunwukong")
         {
@@ -222,7 +222,7 @@ public class EnemtShellMove : MonoBehaviour
                     // harming again.
                     Destroy(gameObject);
                     explode = 1;
-                    CameraController._intance.StopTrace();
+                    CameraController._instance.StopTrace();
 
 
                     if (this.name == "bianpao(Clone)")
@@ -275,7 +275,7 @@ public class EnemtShellMove : MonoBehaviour
 
                     Destroy(gameObject);
                     explode = 1;
-                    CameraController._intance.StopTrace();
+                    CameraController._instance.StopTrace();
 
                     if (this.name == "bianpao(Clone)")
                     {
@@ -303,7 +303,7 @@ public class EnemtShellMove : MonoBehaviour
 
                     Destroy(gameObject);
                     explode = 1;
-                    CameraController._intance.StopTrace();
+                    CameraController._instance.StopTrace();
 
                     if (this.name == "bianpao(Clone)")
                     {
@@ -326,7 +326,7 @@ public class EnemtShellMove : MonoBehaviour
                 // A ground hit deals no damage and hands the camera back to the player.
                 GameController._instance.CameraFollow("player");
 
-                CameraController._intance.StopTrace();
+                CameraController._instance.StopTrace();
                 Destroy(gameObject);
                 if (this.name == "bianpao(Clone)")
                 {

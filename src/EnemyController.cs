@@ -99,7 +99,7 @@ public class EnemyController : MonoBehaviour {
 			hp = 0;
 			GameController._instance.CameraFollow ("player");
 			DeathAudio ();
-			CameraController._intance.Win ();
+			CameraController._instance.Win ();
 			GameController._instance.DelayedQuite ();
 			GetComponent<Animator> ().SetTrigger ("isdead");
 		}
@@ -146,47 +146,47 @@ public class EnemyController : MonoBehaviour {
 	/// </summary>
 	private void Wind(){
 		if (GameController._instance.posCount == 1) {
-			if (CameraController._intance.getRangeNum == 0) {
+			if (CameraController._instance.getRangeNum == 0) {
 				wind = 1.0f;
 			}
-			if (CameraController._intance.getRangeNum == 1) {
+			if (CameraController._instance.getRangeNum == 1) {
 				wind = 0.8f;
 			}
-			if (CameraController._intance.getRangeNum == 2) {
+			if (CameraController._instance.getRangeNum == 2) {
 				wind = 0.6f;
 			}
-			if (CameraController._intance.getRangeNum == 3) {
+			if (CameraController._instance.getRangeNum == 3) {
 				wind = 0.4f;
 			}
-			if (CameraController._intance.getRangeNum == -1) {
+			if (CameraController._instance.getRangeNum == -1) {
 				wind = 1.2f;
 			}
-			if (CameraController._intance.getRangeNum == -2) {
+			if (CameraController._instance.getRangeNum == -2) {
 				wind = 1.4f;
 			}
-			if (CameraController._intance.getRangeNum == -3) {
+			if (CameraController._instance.getRangeNum == -3) {
 				wind = 1.6f;
 			}
 		} else {
-			if (CameraController._intance.getRangeNum == 0) {
+			if (CameraController._instance.getRangeNum == 0) {
 				wind = 1.0f;
 			}
-			if (CameraController._intance.getRangeNum == 1) {
+			if (CameraController._instance.getRangeNum == 1) {
 				wind = 1.2f;
 			}
-			if (CameraController._intance.getRangeNum == 2) {
+			if (CameraController._instance.getRangeNum == 2) {
 				wind = 1.4f;
 			}
-			if (CameraController._intance.getRangeNum == 3) {
+			if (CameraController._instance.getRangeNum == 3) {
 				wind = 1.6f;
 			}
-			if (CameraController._intance.getRangeNum == -1) {
+			if (CameraController._instance.getRangeNum == -1) {
 				wind = 0.8f;
 			}
-			if (CameraController._intance.getRangeNum == -2) {
+			if (CameraController._instance.getRangeNum == -2) {
 				wind = 0.6f;
 			}
-			if (CameraController._intance.getRangeNum == -3) {
+			if (CameraController._instance.getRangeNum == -3) {
 				wind = 0.4f;
 			}
 		}
@@ -230,7 +230,7 @@ public class EnemyController : MonoBehaviour {
 			HarmAudio ();
 		} else {
 			enemyImage.fillAmount = 0;
-			CameraController._intance.Win ();
+			CameraController._instance.Win ();
 			GetComponent<Animator> ().SetTrigger ("isdead");
 			// On death the body is pushed 1 unit along x, away from the opponent's side chosen by
 			// posCount.

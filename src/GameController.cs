@@ -393,10 +393,10 @@ public class GameController : MonoBehaviour
             ObjectInfo._instance.harmShowText.transform.localScale = new Vector3(0,0,0);
 	    }
 
-	    if (CameraController._intance.AIstart)
+	    if (CameraController._instance.AIstart)
 	    {
 	    }
-	    if (CameraController._intance.Playerstart)
+	    if (CameraController._instance.Playerstart)
 	    {
 	    }
     }
@@ -1084,22 +1084,22 @@ public class GameController : MonoBehaviour
         if (name == "player"&&posCount==1)
         {
 
-            CameraController._intance.CameraWheatherMove(player.transform.position + new Vector3(offset, 0, 0), "player");
+            CameraController._instance.CameraWheatherMove(player.transform.position + new Vector3(offset, 0, 0), "player");
         }
         else if(name == "player" && posCount == 2)
         {
 
-            CameraController._intance.CameraWheatherMove(player.transform.position - new Vector3(offset, 0, 0), "player");
+            CameraController._instance.CameraWheatherMove(player.transform.position - new Vector3(offset, 0, 0), "player");
         }
         else if (name == "enemy" && posCount == 1)
         {
 
-            CameraController._intance.CameraWheatherMove(enemy.transform.position - new Vector3(offset, 0, 0), "enemy");
+            CameraController._instance.CameraWheatherMove(enemy.transform.position - new Vector3(offset, 0, 0), "enemy");
         }
         else if (name == "enemy" && posCount == 2)
         {
 
-            CameraController._intance.CameraWheatherMove(enemy.transform.position + new Vector3(offset, 0, 0), "enemy");
+            CameraController._instance.CameraWheatherMove(enemy.transform.position + new Vector3(offset, 0, 0), "enemy");
         }
         isCountDown = false;
         isCount = true;

@@ -243,37 +243,37 @@ public class PlayerController : MonoBehaviour
         if (GameController._instance.posCount == 1)
         {
             //左侧角色，风往应该(左侧角色，风往右吹 1 - 4     左侧角色，风往左吹  -1 - -4)
-            if (CameraController._intance.getRangeNum == 0)
+            if (CameraController._instance.getRangeNum == 0)
             {
                 wind = 1;
             }
 
-            if (CameraController._intance.getRangeNum == 1)
+            if (CameraController._instance.getRangeNum == 1)
             {
                 wind = 1.2f;
             }
 
-            if (CameraController._intance.getRangeNum == 2)
+            if (CameraController._instance.getRangeNum == 2)
             {
                 wind = 1.4f;
             }
 
-            if (CameraController._intance.getRangeNum == 3)
+            if (CameraController._instance.getRangeNum == 3)
             {
                 wind = 1.6f;
             }
 
-            if (CameraController._intance.getRangeNum == -1)
+            if (CameraController._instance.getRangeNum == -1)
             {
                 wind = 0.8f;
             }
 
-            if (CameraController._intance.getRangeNum == -2)
+            if (CameraController._instance.getRangeNum == -2)
             {
                 wind = 0.6f;
             }
 
-            if (CameraController._intance.getRangeNum == -3)
+            if (CameraController._instance.getRangeNum == -3)
             {
                 wind = 0.4f;
             }
@@ -281,49 +281,49 @@ public class PlayerController : MonoBehaviour
 
             // The angle shift is the negated range number on both sides. Example: a range of 2
             // gives -2.
-            windAngle = CameraController._intance.getRangeNum * -1;
+            windAngle = CameraController._instance.getRangeNum * -1;
 
         }
         else
         {
             //左侧角色，风往应该(左侧角色，风往右吹 1 - 4     左侧角色，风往左吹  -1 - -4)
-            if (CameraController._intance.getRangeNum == 0)
+            if (CameraController._instance.getRangeNum == 0)
             {
                 wind = 1;
             }
 
-            if (CameraController._intance.getRangeNum == -1)
+            if (CameraController._instance.getRangeNum == -1)
             {
                 wind = 1.2f;
             }
 
-            if (CameraController._intance.getRangeNum == -2)
+            if (CameraController._instance.getRangeNum == -2)
             {
                 wind = 1.4f;
             }
 
-            if (CameraController._intance.getRangeNum == -3)
+            if (CameraController._instance.getRangeNum == -3)
             {
                 wind = 1.6f;
             }
 
-            if (CameraController._intance.getRangeNum == 1)
+            if (CameraController._instance.getRangeNum == 1)
             {
                 wind = 0.8f;
             }
 
-            if (CameraController._intance.getRangeNum == 2)
+            if (CameraController._instance.getRangeNum == 2)
             {
                 wind = 0.6f;
             }
 
-            if (CameraController._intance.getRangeNum == 3)
+            if (CameraController._instance.getRangeNum == 3)
             {
                 wind = 0.4f;
             }
 
 
-            windAngle = CameraController._intance.getRangeNum * -1;
+            windAngle = CameraController._instance.getRangeNum * -1;
         }
 
 

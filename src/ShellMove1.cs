@@ -48,7 +48,7 @@ public class ShellMove1 : MonoBehaviour {
 		Power=GameController._instance.deliverPower;
 		Angle=GameController._instance.deliverAngle;
 	   this.currentAngle=Vector3.zero;
-		CameraController._intance.PositionTrace(gameObject);
+		CameraController._instance.PositionTrace(gameObject);
 		// Names not matched here, including "shaseng", fall through to 22.
 		if (GameController._instance.player.name == "sunwukong") {
 						damage = 25;
@@ -209,7 +209,7 @@ public class ShellMove1 : MonoBehaviour {
 		}
 						HitAudio();
 						iTween.ShakePosition(ObjectInfo._instance.mainCamera,new Vector3(0.1f,0.1f,0.1f),1f);
-					CameraController._intance.StopTrace();
+					CameraController._instance.StopTrace();
 					// Destroy takes effect at the end of the frame, so the calls after it in this
 					// method still run on this object.
 					Destroy(gameObject);
@@ -232,7 +232,7 @@ public class ShellMove1 : MonoBehaviour {
 		} else {
 			UnityEngine.Object.Instantiate(Resources.Load("Effect/Prefab/zhubajie_baozha"),transform.position,Quaternion.identity);
 		}
-					CameraController._intance.StopTrace();
+					CameraController._instance.StopTrace();
 					Destroy(gameObject);
 					isHarm=true;
 						AddForce(transform.position);
@@ -251,7 +251,7 @@ public class ShellMove1 : MonoBehaviour {
 			UnityEngine.Object.Instantiate(Resources.Load("Effect/Prefab/zhubajie_baozha"),transform.position,Quaternion.identity);
 		}
 						HitAudio();
-						CameraController._intance.StopTrace();
+						CameraController._instance.StopTrace();
 					Destroy(gameObject);
 					isHarm=true;
 						// Unlike the head and trunk cases, the push comes from the foot collider's
@@ -290,7 +290,7 @@ public class ShellMove1 : MonoBehaviour {
 			
 						Destroy(gameObject);
 						isHarm=true;
-						CameraController._intance.StopTrace();
+						CameraController._instance.StopTrace();
 						iTween.ShakePosition(ObjectInfo._instance.mainCamera,new Vector3(0.1f,0.1f,0.1f),1f);
 						HitSound();
 

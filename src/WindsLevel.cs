@@ -15,24 +15,24 @@ public class WindsLevel : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (CameraController._intance.start) {
+		if (CameraController._instance.start) {
 				windTX();
 		}
 	}
 	void windTX(){
 		// Only values -1, 0 and 1 are handled. The objects for levels 2, 3 and zuo2/zuo3 are never
 		// switched here.
-		if (CameraController._intance.getRangeNum == -1) {
+		if (CameraController._instance.getRangeNum == -1) {
 			feng_you0.SetActive(false);
 			feng_you1.SetActive(false);
 			feng_zuo1.SetActive(true);
 		}
-		if (CameraController._intance.getRangeNum == 0) {
+		if (CameraController._instance.getRangeNum == 0) {
 			feng_you0.SetActive(true);
 			feng_you1.SetActive(false);
 			feng_zuo1.SetActive(false);
 		}
-		if (CameraController._intance.getRangeNum == 1) {
+		if (CameraController._instance.getRangeNum == 1) {
 			feng_you0.SetActive(false);
 			feng_you1.SetActive(true);
 			feng_zuo1.SetActive(false);
