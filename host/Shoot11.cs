@@ -196,7 +196,7 @@ namespace Host
             foreach (var name in new[] { "bianpao1", "chazi11", "chazi22", "huanggua1", "luobo1", "qiezi1" })
                 Engine.RegisterPrefab("Shell/Player/" + name, () => Shoot11Shell(name).AddComponent<ShellMove1>().gameObject);
             foreach (var name in new[] { "bianpao", "chazi1", "chazi2", "huanggua1", "luobo1", "qiezi1" })
-                Engine.RegisterPrefab("Shell/enemy/" + name, () => Shoot11Shell(name).AddComponent<EnemtShellMove>().gameObject);
+                Engine.RegisterPrefab("Shell/enemy/" + name, () => Shoot11Shell(name).AddComponent<EnemyShellMove>().gameObject);
             for (int i = 1; i <= 4; i++)
             {
                 var name = "Barrier" + i;

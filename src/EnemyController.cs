@@ -372,8 +372,8 @@ public class EnemyController : MonoBehaviour {
 			if (shellList[i] != null && shellList [i].name == shellName + "(Clone)" && shellList[i].activeSelf == false) {
 				shellList [i].transform.position = new Vector3 (shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z);
 				shellList[i].transform.rotation = Quaternion.Euler(0,0,0);
-				// A new EnemtShellMove component is added on every reuse.
-				shellList [i].AddComponent<EnemtShellMove> ();
+				// A new EnemyShellMove component is added on every reuse.
+				shellList [i].AddComponent<EnemyShellMove> ();
 				shellList [i].SetActive (true);
 				return;
 			}

@@ -939,7 +939,7 @@ public class GameController : MonoBehaviour
 
 
 
-        // Adds to static lists on ShellMove1 and EnemtShellMove. Calling StartGame more than once
+        // Adds to static lists on ShellMove1 and EnemyShellMove. Calling StartGame more than once
         // would add duplicate entries.
         ExpoldeAdd();
     }
@@ -1419,15 +1419,15 @@ public class GameController : MonoBehaviour
         }
         if (enemy.name == "sunwukong")
         {
-            EnemtShellMove.explodeArray.Add(ObjectInfo._instance.sunBaozha);
+            EnemyShellMove.explodeArray.Add(ObjectInfo._instance.sunBaozha);
         }
         else if (enemy.name == "zhubajie")
         {
-            EnemtShellMove.explodeArray.Add(ObjectInfo._instance.zhuBaozha);
+            EnemyShellMove.explodeArray.Add(ObjectInfo._instance.zhuBaozha);
         }
         else
         {
-            EnemtShellMove.explodeArray.Add(ObjectInfo._instance.shaBaozha);
+            EnemyShellMove.explodeArray.Add(ObjectInfo._instance.shaBaozha);
         }
     }
 

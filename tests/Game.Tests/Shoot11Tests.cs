@@ -58,7 +58,7 @@ namespace Game.Tests
             Assert.True(Shown("rightHpImage: [hp] fill 0.77"));
             Assert.True(Play.Until(() => enemy.transform.position.x == at.x + 2, 3), "knocked back");
 
-            Assert.True(Play.Until(() => CameraController._instance.targetPos?.GetComponent<EnemtShellMove>() != null, 8), "the computer fires");
+            Assert.True(Play.Until(() => CameraController._instance.targetPos?.GetComponent<EnemyShellMove>() != null, 8), "the computer fires");
             Assert.True(Play.Until(() => !CameraController._instance.targetPos, 5), "its shell lands");
             Assert.True(Play.Until(() => Shown("valueBg: [valueBg]") && g.esc, 5), "the player's turn again");
             Assert.False(Shown("feng_you0:"), "the wind changed");
@@ -112,7 +112,7 @@ namespace Game.Tests
             Assert.Equal(1f, ObjectInfo._instance.powerImage.fillAmount);
             Assert.True(Shown("powerValue: 100%"), "the bar stops at full");
             Assert.True(Play.Until(() => Shown("centerImage: [number0]"), 22), "the countdown runs out");
-            Assert.True(Play.Until(() => CameraController._instance.targetPos?.GetComponent<EnemtShellMove>() != null, 8), "the computer fires");
+            Assert.True(Play.Until(() => CameraController._instance.targetPos?.GetComponent<EnemyShellMove>() != null, 8), "the computer fires");
         }
 
         [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class EnemtShellMove : MonoBehaviour
+public class EnemyShellMove : MonoBehaviour
 {
 
     //射出角度
