@@ -107,7 +107,7 @@ public class CameraController : MonoBehaviour
     }
 
     //相机是否需要移动
-    public void CameraWheatherMove(Vector3 pos, string name)
+    public void CameraWhetherMove(Vector3 pos, string name)
     {
         targetObjectPos = pos;
         roleName = name;

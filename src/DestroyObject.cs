@@ -15,15 +15,15 @@ public class DestroyObject : MonoBehaviour {
         count += Time.deltaTime;
 	    if (count >= 2f)
         {
-            DestoryTheObject();
+            DestroyTheObject();
         }
 	}
 
     /// <summary>
-    /// 方法名称：DestoryTheObject()
+    /// 方法名称：DestroyTheObject()
     /// 功  能： 销毁对象
     /// </summary>
-    void DestoryTheObject()
+    void DestroyTheObject()
     {
         Destroy(gameObject);
     }

@@ -100,7 +100,7 @@ public class EnemyController : MonoBehaviour {
 			GameController._instance.CameraFollow ("player");
 			DeathAudio ();
 			CameraController._instance.Win ();
-			GameController._instance.DelayedQuite ();
+			GameController._instance.DelayedQuit ();
 			GetComponent<Animator> ().SetTrigger ("isdead");
 		}
 		// While isMove is false the x position is forced back to posX every frame, overriding
@@ -253,7 +253,7 @@ public class EnemyController : MonoBehaviour {
 		GetComponent<Animator> ().SetTrigger ("isWinStand");
 		// Turns the character to face the other way while the win animations play.
 		this.transform.rotation = Quaternion.Euler (0, 180, 0);
-		GameController._instance.DelayedQuite ();
+		GameController._instance.DelayedQuit ();
 	}
 	/// <summary>
 	/// 抛锤火星显示

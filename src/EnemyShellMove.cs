@@ -11,7 +11,7 @@ public class EnemyShellMove : MonoBehaviour
     public float Gravity = -30;
 
     //回位速度
-    private Vector3 GritySpeed = Vector3.zero;
+    private Vector3 GravitySpeed = Vector3.zero;
 
     public float Power;
 
@@ -116,9 +116,9 @@ public class EnemyShellMove : MonoBehaviour
     void FixedUpdate()
     {
         // Elapsed flight time times Gravity gives the downward speed, e.g. -30 after 0.5 s is -15.
-        GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+        GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
         //利用反正切算出每一帧的弧度
-        currentAngle.z = Mathf.Atan((MoveSpeed.y + GritySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
+        currentAngle.z = Mathf.Atan((MoveSpeed.y + GravitySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
 
         // Because Atan is used, the tilt stays within -90 to 90 degrees whichever horizontal
         // direction the shell travels.

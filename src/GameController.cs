@@ -91,7 +91,7 @@ public class GameController : MonoBehaviour
     public bool esc = true;
     int Zhandouesc;
     private int windSpriteId;
-    private bool isParse;
+    private bool isPause;
     private bool isFocus;
 
 	// Use this for initialization
@@ -149,12 +149,12 @@ public class GameController : MonoBehaviour
         getCount = UnityEngine.Random.Range(2, 5);
 
         List<int> randomNumberList = GetRandomNumberList(beginNum, endNum, getCount);
-        List<int> randonmNumberList1 = GetRandomNumberList(beginNum1, endNum1, getCount);
+        List<int> randomNumberList1 = GetRandomNumberList(beginNum1, endNum1, getCount);
 
 
         for (var i = 0; i < randomNumberList.Count; i++)
         {
-            for (var j = 0; j < randonmNumberList1.Count; j++)
+            for (var j = 0; j < randomNumberList1.Count; j++)
             {
             }
         }
@@ -736,7 +736,7 @@ public class GameController : MonoBehaviour
                     ObjectInfo._instance.quiteArray[index].Select();
 
                     PlayerController._instance.hp = 0;
-                    DelayedQuite();
+                    DelayedQuit();
                     Zhandouesc = 0;
                 }
                 else
@@ -867,7 +867,7 @@ public class GameController : MonoBehaviour
                     // dialog only opens on the player's turn.
                     if (esc)
                     {
-                    QuiteGameShow();
+                    QuitGameShow();
                     }
                     break;
                 case 319:
@@ -941,7 +941,7 @@ public class GameController : MonoBehaviour
 
         // Adds to static lists on ShellMove1 and EnemyShellMove. Calling StartGame more than once
         // would add duplicate entries.
-        ExpoldeAdd();
+        ExplodeAdd();
     }
     /// <summary>
     /// Converts the current angle and power into launch values. A shooter on the right side gets
@@ -1084,22 +1084,22 @@ public class GameController : MonoBehaviour
         if (name == "player"&&posCount==1)
         {
 
-            CameraController._instance.CameraWheatherMove(player.transform.position + new Vector3(offset, 0, 0), "player");
+            CameraController._instance.CameraWhetherMove(player.transform.position + new Vector3(offset, 0, 0), "player");
         }
         else if(name == "player" && posCount == 2)
         {
 
-            CameraController._instance.CameraWheatherMove(player.transform.position - new Vector3(offset, 0, 0), "player");
+            CameraController._instance.CameraWhetherMove(player.transform.position - new Vector3(offset, 0, 0), "player");
         }
         else if (name == "enemy" && posCount == 1)
         {
 
-            CameraController._instance.CameraWheatherMove(enemy.transform.position - new Vector3(offset, 0, 0), "enemy");
+            CameraController._instance.CameraWhetherMove(enemy.transform.position - new Vector3(offset, 0, 0), "enemy");
         }
         else if (name == "enemy" && posCount == 2)
         {
 
-            CameraController._instance.CameraWheatherMove(enemy.transform.position + new Vector3(offset, 0, 0), "enemy");
+            CameraController._instance.CameraWhetherMove(enemy.transform.position + new Vector3(offset, 0, 0), "enemy");
         }
         isCountDown = false;
         isCount = true;
@@ -1172,14 +1172,14 @@ public class GameController : MonoBehaviour
     }
 
     //延时退出
-    public void DelayedQuite() {
+    public void DelayedQuit() {
         // The half-second delay lets the quit confirmation finish before the result screen
         // replaces it.
         Invoke("RestGameShow", 0.5f);
     }
 
     //开启退出页面物体执行的事件
-    public void QuiteGameShow()
+    public void QuitGameShow()
     {
         //游戏失败事件开启后，即游戏结束，没有退出事件
         if (isStart)
@@ -1403,7 +1403,7 @@ public class GameController : MonoBehaviour
     /// Picks explosion effects by the character object's name. Any name other than the first two
     /// falls back to the third effect.
     /// </summary>
-    public void ExpoldeAdd()
+    public void ExplodeAdd()
     {
         if (player.name == "sunwukong")
         {

@@ -85,7 +85,7 @@ public class JFSocket
         else
         {
             //开启一个线程连接 不然连接服务器卡顿  
-            Thread thread = new Thread(new ThreadStart(ReceiveSorket));
+            Thread thread = new Thread(new ThreadStart(ReceiveSocket));
             // As a background thread it does not keep the process alive when the application
             // quits.
             thread.IsBackground = true;
@@ -275,7 +275,7 @@ public class JFSocket
     /// <summary>
     /// 接收服务器消息
     /// </summary>
-    private void ReceiveSorket()
+    private void ReceiveSocket()
     {
         string recvStr;
         StreamReader reader = null;
@@ -844,15 +844,15 @@ public class JFSocket
             Marshal.FreeHGlobal(buffer);
         }
     }
-    public object BytesToStruct(byte[] bytes, Type strcutType)
+    public object BytesToStruct(byte[] bytes, Type structType)
     {
-        int size = Marshal.SizeOf(strcutType);
+        int size = Marshal.SizeOf(structType);
         IntPtr buffer = Marshal.AllocHGlobal(size);
         try
         {
             // bytes must hold at least SizeOf(type) bytes, or the copy throws.
             Marshal.Copy(bytes, 0, buffer, size);
-            return Marshal.PtrToStructure(buffer, strcutType);
+            return Marshal.PtrToStructure(buffer, structType);
         }
         finally
         {

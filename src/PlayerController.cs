@@ -120,7 +120,7 @@ public class PlayerController : MonoBehaviour
 
                     //相机重新回跟踪玩家
                     Invoke("MovePlayer", 1f);
-                    GameController._instance.DelayedQuite();                                   //死亡时调用游戏结束
+                    GameController._instance.DelayedQuit();                                   //死亡时调用游戏结束
 
                     GetComponent<Animator>().SetTrigger("isdead");
                     DeathAudio();
@@ -232,7 +232,7 @@ public class PlayerController : MonoBehaviour
 
             DeathAudio();
 
-            GameController._instance.DelayedQuite();                                   //死亡时调用游戏结束
+            GameController._instance.DelayedQuit();                                   //死亡时调用游戏结束
         }
     }
 
@@ -390,7 +390,7 @@ public class PlayerController : MonoBehaviour
         GetComponent<Animator>().SetTrigger("isWin");
         GetComponent<Animator>().SetTrigger("isWinStand");
 
-        GameController._instance.DelayedQuite();                                   //调用游戏结束
+        GameController._instance.DelayedQuit();                                   //调用游戏结束
     }
 
     //沙憎弹出函数

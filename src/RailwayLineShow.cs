@@ -11,7 +11,7 @@ public class RailwayLineShow : MonoBehaviour
     public float Angle;
     public float Gravity;
     private Vector3 MoveSpeed;      //位移速度
-    private Vector3 GritySpeed = Vector3.zero;
+    private Vector3 GravitySpeed = Vector3.zero;
     private float dTime;
     private Vector3 currentAngle;       //当前角度
 
@@ -58,7 +58,7 @@ public class RailwayLineShow : MonoBehaviour
                             this.Power = -Power;
                             this.Angle = -Angle;
                             dTime = 0;
-                            GritySpeed = Vector3.zero;
+                            GravitySpeed = Vector3.zero;
                             currentAngle = Vector3.zero;
 
                             shootPos = dotPos;
@@ -70,9 +70,9 @@ public class RailwayLineShow : MonoBehaviour
                                 // Semi-implicit Euler, matching the preview: vertical speed is
                                 // Gravity × elapsed time, then position advances by total speed ×
                                 // fixedDeltaTime.
-                                GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+                                GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
 
-                                shootPos += (MoveSpeed + GritySpeed) * Time.fixedDeltaTime;
+                                shootPos += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
 
                                 // Obstacle 0 uses a 1.5 unit radius and the other two use 1.2.
                                 // Hitting one drops the candidate; it is never returned.
@@ -132,7 +132,7 @@ public class RailwayLineShow : MonoBehaviour
                             this.Power = -Power;
                             this.Angle = -Angle;
                             dTime = 0;
-                            GritySpeed = Vector3.zero;
+                            GravitySpeed = Vector3.zero;
                             currentAngle = Vector3.zero;
 
                             shootPos = dotPos;
@@ -141,9 +141,9 @@ public class RailwayLineShow : MonoBehaviour
 
                             for (int i = 0; i <= 500; i++)
                             {
-                                GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+                                GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
 
-                                shootPos += (MoveSpeed + GritySpeed) * Time.fixedDeltaTime;
+                                shootPos += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
 
 
                                 if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= (0.8f))
@@ -185,7 +185,7 @@ public class RailwayLineShow : MonoBehaviour
                         this.Power = Power;
                         this.Angle = Angle;
                         dTime = 0;
-                        GritySpeed = Vector3.zero;
+                        GravitySpeed = Vector3.zero;
                         currentAngle = Vector3.zero;
 
                         shootPos = dotPos;
@@ -194,9 +194,9 @@ public class RailwayLineShow : MonoBehaviour
 
                         for (int i = 0; i <= 500; i++)
                         {
-                            GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+                            GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
 
-                            shootPos += (MoveSpeed + GritySpeed) * Time.fixedDeltaTime;
+                            shootPos += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
 
 
                             if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= (0.8f))
@@ -230,13 +230,13 @@ public class RailwayLineShow : MonoBehaviour
     }
 
     //初始化参数
-    public void Initialize(float power, float angle, float grvity, Vector3 pos)
+    public void Initialize(float power, float angle, float gravity, Vector3 pos)
     {
         this.Power = power;
         this.Angle = angle;
 
         dTime = 0;
-        GritySpeed = Vector3.zero;
+        GravitySpeed = Vector3.zero;
         currentAngle = Vector3.zero;
 
         MoveSpeed = Quaternion.Euler(new Vector3(0, 0, angle)) * Vector3.right * power;
@@ -256,12 +256,12 @@ public class RailwayLineShow : MonoBehaviour
     {
         for (int i = 0; i < 100; i++)
         {
-            GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+            GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
 
-            shootPos += (MoveSpeed + GritySpeed) * Time.fixedDeltaTime;
+            shootPos += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
             // Flight angle in degrees. A MoveSpeed.x of 0, from zero power or a vertical angle,
             // divides by zero.
-            currentAngle.z = Mathf.Atan((MoveSpeed.y + GritySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
+            currentAngle.z = Mathf.Atan((MoveSpeed.y + GravitySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
 
             Debug.Log(shootPos);
 

@@ -16,7 +16,7 @@ public class ShellMove : MonoBehaviour {
   /// </summary>
     Vector3 MoveSpeed;
     //物体的重力速度
-    Vector3 GritySpeed = Vector3.zero;
+    Vector3 GravitySpeed = Vector3.zero;
     //用于累积计时
     float dTime;
 
@@ -72,9 +72,9 @@ public class ShellMove : MonoBehaviour {
             return;
         }
         //移动规律
-        GritySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
+        GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
         //移动物体方向与轨道一致
-        currentAngle.z = Mathf.Atan((MoveSpeed.y + GritySpeed.y) / MoveSpeed.x) * 57.29578f;
+        currentAngle.z = Mathf.Atan((MoveSpeed.y + GravitySpeed.y) / MoveSpeed.x) * 57.29578f;
         transform.eulerAngles = currentAngle;
         ShootScene.instance.moveCamera.gotoWithObj(this.transform);
         

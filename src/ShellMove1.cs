@@ -18,7 +18,7 @@ public class ShellMove1 : MonoBehaviour {
 	public float Gravity=-30;
 
 	private Vector3 MoveSpeed;
-	private Vector3 GritySpeed=Vector3.zero;
+	private Vector3 GravitySpeed=Vector3.zero;
 	private float dTime = 0;
 	private Vector3 currentAngle ;
 	private float radius;
@@ -89,11 +89,11 @@ public class ShellMove1 : MonoBehaviour {
 	void FixedUpdate () {  
 		// This is accumulated vertical speed, v = g·t. With Gravity -30, one second of flight
 		// gives -30.
-		GritySpeed.y=Gravity*(dTime+=Time.fixedDeltaTime);
+		GravitySpeed.y=Gravity*(dTime+=Time.fixedDeltaTime);
 
 		// Atan returns only ±90 degrees, so a negative MoveSpeed.x does not flip the facing, and x
 		// = 0 gives ±90 from an infinite ratio.
-		currentAngle.z = Mathf.Atan((MoveSpeed.y+GritySpeed.y)/MoveSpeed.x)*57.29578f; 
+		currentAngle.z = Mathf.Atan((MoveSpeed.y+GravitySpeed.y)/MoveSpeed.x)*57.29578f; 
 		transform.eulerAngles=currentAngle;
 
 

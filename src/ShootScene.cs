@@ -134,7 +134,7 @@ public class ShootScene: Windows {
 	public GameObject windLevel;
 	int windSpriteId;
 	public bool shaseng;
-	bool isParse;
+	bool isPause;
 	bool isFocus;
 		/// <summary>
 		/// Runs after Awake, so mapInfo is already loaded when loadInfo reads the spawn ranges.
@@ -356,9 +356,9 @@ public class ShootScene: Windows {
 		/// Pausing the app is treated as a loss and drops the connection; resuming is not.
 		/// </summary>
 		IEnumerator OnApplicationPause(bool pause){
-			isParse = pause;
-			if(isParse){
-				isParse = false;
+			isPause = pause;
+			if(isPause){
+				isPause = false;
 				GameInfo.isGameOver = true;
 				GameInfo.isWin = false;
 				Debug.Log("lose");
