@@ -64,7 +64,7 @@ public class GameInfo
 		}
 		public static int x=0, y=0;
 		public static void Obs(){
-			string msgStr = JFSocket.GetInstance().a;
+			string msgStr = JFSocket.GetInstance().obstaclesJson;
 			JsonData[] datas = LitJson.JsonMapper.ToObject<JsonData[]>(msgStr);
 			foreach (JsonData data in datas){
 				x=(int)data["x"];

@@ -34,7 +34,7 @@ public class JFSocket
     public bool disconnect;
     public int wind;
     public bool windOk;
-    public string a;
+    public string obstaclesJson;
     static Dictionary<string, int> ai;
     /// <summary>
     /// Private so that GetInstance is the only way to get an object.
@@ -343,7 +343,7 @@ public class JFSocket
                                 if (GameConfigure.serverInfo.map > 4)
                                 {
                                     GameConfigure.serverInfo.obstacles = j_Data["obstacles"];
-                                    a = GameConfigure.serverInfo.obstacles.ToJson();
+                                    obstaclesJson = GameConfigure.serverInfo.obstacles.ToJson();
                                       
                                 }
                                 Init();

@@ -3,8 +3,8 @@
 /// </summary>
 public class LoadingPath
 {
-		public static string herosInfo = "info/jiaoSe";				//HerosInfo psth
-		public static string mapInfo = "info/diTu";					//MapInfo psth
+		public static string herosInfo = "info/jiaoSe";				//HerosInfo path
+		public static string mapInfo = "info/diTu";					//MapInfo path
 		public static string UITool = "UI/Tool/";
 		public static string scene = "Scene/Scene_";
 	public static string barrierInfo = "info/zhangAi";

@@ -8,7 +8,7 @@ using LitJson;
 /// </summary>
 public class MapData {
 	
-	public Dictionary<string,MapInfo> heros = new Dictionary<string,MapInfo>();
+	public Dictionary<string,MapInfo> maps = new Dictionary<string,MapInfo>();
 	
 	public MapData(){
 	}
@@ -23,7 +23,7 @@ public class MapData {
 			MapInfo info = new MapInfo();
 			info.resetInfo(data[i]);
 			// Holds map rows keyed by "id". A duplicate id throws and stops loading.
-			this.heros.Add(data[i]["id"].ToString(),info);
+			this.maps.Add(data[i]["id"].ToString(),info);
 		}
 	}
 	
@@ -35,8 +35,8 @@ public class MapData {
 	public MapInfo getMapInfoForID(string id){
 		MapInfo info ;
 		// Returns null for an unknown id, so callers must check.
-		if(heros.TryGetValue (id , out info)){
-			info = heros[id];
+		if(maps.TryGetValue (id , out info)){
+			info = maps[id];
 			return info;
 		}else{
 			return null;

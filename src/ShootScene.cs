@@ -164,7 +164,7 @@ public class ShootScene: Windows {
 			// Only maps above 4 get obstacles; their positions come as a JSON array of {x, y}
 			// objects kept on the socket.
 			if(GameConfigure.serverInfo.map>4){
-				string msgStr = JFSocket.GetInstance().a;
+				string msgStr = JFSocket.GetInstance().obstaclesJson;
 				barrierInfo = GameConfigure.barrierData.getBarInfoForID(GameConfigure.serverInfo.map+string.Empty);
 				JsonData[] datas = LitJson.JsonMapper.ToObject<JsonData[]>(msgStr);
 

@@ -26,7 +26,7 @@ namespace Game.Tests
         {
             Start();
             Assert.Equal(125, GameConfigure.herosData.getHerosInfoForID("2").Hp);
-            Assert.Equal(8, GameConfigure.mapData.heros.Count);
+            Assert.Equal(8, GameConfigure.mapData.maps.Count);
             Assert.Equal("Scene/Scene_5", GameConfigure.mapData.getMapInfoForID("5").luJing);
             Assert.NotNull(GameConfigure.barrierData.getBarInfoForID("8"));
             Assert.Equal(3, GameConfigure.windData.winds.Count);
