@@ -834,35 +834,33 @@ public class GameController : MonoBehaviour
         Event e = Event.current;
         if (e.isKey && e.type == EventType.KeyDown)
         {
-            // The hash of a KeyCode is its integer value: 273 is UpArrow, 274 DownArrow, 275
-            // RightArrow, 276 LeftArrow, 13 Return, 27 Escape, 8 Backspace, and 330 and 331 are
-            // joystick buttons 0 and 1. Confirm calls OKButtonOnClick before Anticipation, so the
-            // result screen check runs after the fire check.
-            switch (e.keyCode.GetHashCode())
+            // Code 10 has no KeyCode name. Confirm calls OKButtonOnClick before Anticipation, so
+            // the result screen check runs after the fire check.
+            switch (e.keyCode)
             {
-                case 273:
+                case KeyCode.UpArrow:
 
                     UpAngle();
                     break;
-                case 274:
+                case KeyCode.DownArrow:
 
                     DownAngle();
                     break;
-                case 276:
+                case KeyCode.LeftArrow:
                     leftPower();
                     break;
-                case 275:
+                case KeyCode.RightArrow:
                     rightPower();
                     break;
-                case 10:
-                case 13:
-                case 330:
+                case (KeyCode)10:
+                case KeyCode.Return:
+                case KeyCode.JoystickButton0:
                     OKButtonOnClick();
                     Anticipation();
                     break;
-                case 8:
-                case 331:
-                case 27:
+                case KeyCode.Backspace:
+                case KeyCode.JoystickButton1:
+                case KeyCode.Escape:
                     // esc is forced off in Update on every frame of the enemy's turn, so the quit
                     // dialog only opens on the player's turn.
                     if (esc)
@@ -870,18 +868,18 @@ public class GameController : MonoBehaviour
                     QuitGameShow();
                     }
                     break;
-                case 319:
+                case KeyCode.Menu:
                     break;
 
             }
         }
         if (e.isKey && e.type == EventType.KeyUp)
         {
-            switch (e.keyCode.GetHashCode())
+            switch (e.keyCode)
             {
-                case 10:
-                case 13:
-                case 330:
+                case (KeyCode)10:
+                case KeyCode.Return:
+                case KeyCode.JoystickButton0:
                     break;
             }
         }

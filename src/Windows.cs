@@ -73,49 +73,48 @@ public class Windows : MonoBehaviour {
 			// isKeyDown latches so one press gives one action; repeated KeyDown events are ignored
 			// until a KeyUp.
 			if(e.type==EventType.KeyDown && !isKeyDown){
-				// GetHashCode on an enum returns its integer value, so the cases compare raw
-				// KeyCode numbers.
-				switch(e.keyCode.GetHashCode()){
-				case 273://上
+				// Code 10 has no KeyCode name; it is compared as a number.
+				switch(e.keyCode){
+				case KeyCode.UpArrow://上
 					addEventdirectionBtn("up");
 					break;
-				case 274://下
+				case KeyCode.DownArrow://下
 					addEventdirectionBtn("down");
 					break;
-				case 276://右
+				case KeyCode.LeftArrow://右
 					addEventdirectionBtn("right");
 					break;
-				case 275://左
+				case KeyCode.RightArrow://左
 					addEventdirectionBtn("left");
 					break;
-				case 330:
+				case KeyCode.JoystickButton0:
 					addEventEnterBtn();
 					break;
-				case 350:
+				case KeyCode.Joystick1Button0:
 					addEventEnterBtn();
 					break;
-				case 331:
+				case KeyCode.JoystickButton1:
 					addEventEscBtn();
 					break;
-				case 370:
+				case KeyCode.Joystick2Button0:
 					addEventEnterBtn();
 					break;
-				case 390:
+				case KeyCode.Joystick3Button0:
 					addEventEnterBtn();
 					break;
-				case 8://取消
+				case KeyCode.Backspace://取消
 					addEventEscBtn();
 					break;
-				case 10://确认
+				case (KeyCode)10://确认
 					addEventEnterBtn();
 					break;
-				case 27://取消
+				case KeyCode.Escape://取消
 					addEventEscBtn();
 					break;
-				case 13://确认
+				case KeyCode.Return://确认
 					addEventEnterBtn();
 					break;
-				case 319://菜单
+				case KeyCode.Menu://菜单
 					addEventMenuBtn();
 					break;
 					

@@ -110,7 +110,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0, Backspace = 8, Return = 13, Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        Menu = 319, JoystickButton0 = 330, JoystickButton1 = 331,
+        Menu = 319, JoystickButton0 = 330, JoystickButton1 = 331, Joystick1Button0 = 350, Joystick2Button0 = 370, Joystick3Button0 = 390,
     }
 
     public class Event
