@@ -51,9 +51,9 @@ public class RailwayLineShow : MonoBehaviour
                 {
                     // The left side negates power and angle so the shot flies leftward. Angles run
                     // from 90 down to -45.
-                    for (int Power = 0 + 1; Power <= maxPower; Power++)
+                    for (int Power = 1; Power <= maxPower; Power++)
                     {
-                        for (int Angle = 45 + 45; Angle >= -45; Angle--)
+                        for (int Angle = 90; Angle >= -45; Angle--)
                         {
                             this.Power = -Power;
                             this.Angle = -Angle;
@@ -76,7 +76,7 @@ public class RailwayLineShow : MonoBehaviour
 
                                 // Obstacle 0 uses a 1.5 unit radius and the other two use 1.2.
                                 // Hitting one drops the candidate; it is never returned.
-                                if (Vector3.Distance(shootPos, ObjectInfo._instance.ObstacleArray[0].transform.position) <= (0.9f + 0.6f))
+                                if (Vector3.Distance(shootPos, ObjectInfo._instance.ObstacleArray[0].transform.position) <= 1.5f)
                                 {
                                     break;          //跳过这次层循环
                                 }
@@ -91,7 +91,7 @@ public class RailwayLineShow : MonoBehaviour
                                     break;          //跳过这次层循环
                                 }
 
-                                if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= (0.8f))
+                                if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= 0.8f)
                                 {
                                     //判定条件成立
                                     EnemyAIController._instance.GainInfo(this.Power, this.Angle);
@@ -125,9 +125,9 @@ public class RailwayLineShow : MonoBehaviour
                 else
                 {
                     // Scenes other than 1 are searched without obstacle checks.
-                    for (int Power = 0 + 1; Power <= maxPower; Power++)
+                    for (int Power = 1; Power <= maxPower; Power++)
                     {
-                        for (int Angle = 45 + 45; Angle >= -45; Angle--)
+                        for (int Angle = 90; Angle >= -45; Angle--)
                         {
                             this.Power = -Power;
                             this.Angle = -Angle;
@@ -146,7 +146,7 @@ public class RailwayLineShow : MonoBehaviour
                                 shootPos += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
 
 
-                                if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= (0.8f))
+                                if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= 0.8f)
                                 {
                                     //判定条件成立
                                     EnemyAIController._instance.GainInfo(this.Power, this.Angle);
@@ -178,9 +178,9 @@ public class RailwayLineShow : MonoBehaviour
             else {
                 //右边角色, maxPower , wind; 
 
-                for (int Power = 0 + 1; Power <= maxPower; Power++)
+                for (int Power = 1; Power <= maxPower; Power++)
                 {
-                    for (int Angle = 45 + 45; Angle >= -45; Angle--)
+                    for (int Angle = 90; Angle >= -45; Angle--)
                     {
                         this.Power = Power;
                         this.Angle = Angle;
@@ -199,7 +199,7 @@ public class RailwayLineShow : MonoBehaviour
                             shootPos += (MoveSpeed + GravitySpeed) * Time.fixedDeltaTime;
 
 
-                            if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= (0.8f))
+                            if (Vector3.Distance(shootPos, GameController._instance.player.transform.position) <= 0.8f)
                             {
                                 //判定条件成立
                                 EnemyAIController._instance.GainInfo(this.Power, this.Angle);

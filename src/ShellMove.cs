@@ -57,7 +57,7 @@ public class ShellMove : MonoBehaviour {
         // object with that tag must exist in the scene.
         float degree = GameObject.FindGameObjectWithTag("paowuxian").transform.rotation.eulerAngles.z+Angle;
         //将角度转换成弧度
-        degree = 0.017453292f * degree;
+        degree = Mathf.Deg2Rad * degree;
         // With degree in radians, the direction is (-sin, cos), so 0 degrees points straight up.
         // Half the power is used as the speed, so power 100 fires at 50 units per second. The
         // tilt follows this same velocity.
@@ -74,7 +74,7 @@ public class ShellMove : MonoBehaviour {
         //移动规律
         GravitySpeed.y = Gravity * (dTime += Time.fixedDeltaTime);
         //移动物体方向与轨道一致
-        currentAngle.z = Mathf.Atan((MoveSpeed.y + GravitySpeed.y) / MoveSpeed.x) * 57.29578f;
+        currentAngle.z = Mathf.Atan((MoveSpeed.y + GravitySpeed.y) / MoveSpeed.x) * Mathf.Rad2Deg;
         transform.eulerAngles = currentAngle;
         ShootScene.instance.moveCamera.gotoWithObj(this.transform);
         

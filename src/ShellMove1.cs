@@ -79,7 +79,7 @@ public class ShellMove1 : MonoBehaviour {
 		// This local hides the Vector3 field of the same name. The launch direction adds the
 		// aim-guide rotation to Angle, then converts degrees to radians.
 		float currentAngle=GameObject.FindGameObjectWithTag("paowuxian") .transform.rotation.eulerAngles.z+Angle;
-		currentAngle=0.01745329f*currentAngle;
+		currentAngle=Mathf.Deg2Rad*currentAngle;
 		// (-sin, cos) treats 0 as straight up, turning counterclockwise. For example, 90 degrees
 		// gives (-1, 0) times Power, a throw to the left.
 		// MoveSpeed, used only by FixedUpdate to tilt the sprite, is this launch velocity itself.
@@ -93,7 +93,7 @@ public class ShellMove1 : MonoBehaviour {
 
 		// Atan returns only ±90 degrees, so a negative MoveSpeed.x does not flip the facing, and x
 		// = 0 gives ±90 from an infinite ratio.
-		currentAngle.z = Mathf.Atan((MoveSpeed.y+GravitySpeed.y)/MoveSpeed.x)*57.29578f; 
+		currentAngle.z = Mathf.Atan((MoveSpeed.y+GravitySpeed.y)/MoveSpeed.x)*Mathf.Rad2Deg; 
 		transform.eulerAngles=currentAngle;
 
 

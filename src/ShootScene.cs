@@ -430,7 +430,7 @@ public class ShootScene: Windows {
 		}
 		if (isMain) {	//自己回合响应（可开火）-------------------------------------------------------------
 			isKeyEnterDown = true;
-			if(timeTimer<=20){
+			if(timeTimer<=GameInfo.downTime){
 				isControllable = true;
 
 			}
