@@ -118,20 +118,20 @@ public class EnemyController : MonoBehaviour {
 		// the fallback character picks from three shells.
 		int num = UnityEngine.Random.Range (0, 3);
 		if (this.name == "sunwukong") {
-			GameObject go = Instantiate (Resources.Load("Shell/enemy/bianpao"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load("Shell/enemy/bianpao"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
 		} else if (this.name == "zhubajie") {
 			if (GameController._instance.posCount == 1) {
-				GameObject go = Instantiate (Resources.Load("Shell/enemy/chazi2"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+				Instantiate (Resources.Load("Shell/enemy/chazi2"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
 			} else {
-				GameObject go = Instantiate (Resources.Load("Shell/enemy/chazi1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+				Instantiate (Resources.Load("Shell/enemy/chazi1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
 			}
 		} else {
 			if (num == 0) {
-				GameObject go = Instantiate (Resources.Load("Shell/enemy/huanggua1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+				Instantiate (Resources.Load("Shell/enemy/huanggua1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
 			} else if (num == 1) {
-				GameObject go = Instantiate (Resources.Load("Shell/enemy/luobo1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+				Instantiate (Resources.Load("Shell/enemy/luobo1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
 			} else {
-				GameObject go = Instantiate (Resources.Load("Shell/enemy/qiezi1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+				Instantiate (Resources.Load("Shell/enemy/qiezi1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
 			}
 		}
 		if (spark != null)

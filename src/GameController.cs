@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Linq;
 
-/************分割点***************/
 public class GameController : MonoBehaviour
 {
    

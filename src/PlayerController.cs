@@ -158,32 +158,32 @@ public class PlayerController : MonoBehaviour
 
         if (name == "sunwukong")
         {
-            GameObject shellObj = Instantiate(Resources.Load("Shell/Player/" + "bianpao1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+            Instantiate(Resources.Load("Shell/Player/" + "bianpao1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
         }
         else if (name == "zhubajie")
         {
             if (GameController._instance.posCount == 1)
             {
-                GameObject shellObj = Instantiate(Resources.Load("Shell/Player/" + "chazi11"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Shell/Player/" + "chazi11"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
             }
             else
             {
-                GameObject shellObj = Instantiate(Resources.Load("Shell/Player/" + "chazi22"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Shell/Player/" + "chazi22"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
             }
         }
         else
         {
             if (index == 0)
             {
-                GameObject shellObj = Instantiate(Resources.Load("Shell/Player/" + "huanggua1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Shell/Player/" + "huanggua1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
             }
             else if (index == 1)
             {
-                GameObject shellObj = Instantiate(Resources.Load("Shell/Player/" + "luobo1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Shell/Player/" + "luobo1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
             }
             else
             {
-                GameObject shellObj = Instantiate(Resources.Load("Shell/Player/" + "qiezi1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity) as GameObject;
+                Instantiate(Resources.Load("Shell/Player/" + "qiezi1"), new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z), Quaternion.identity);
             }
         }
 
@@ -207,7 +207,7 @@ public class PlayerController : MonoBehaviour
         {
             GetComponent<Animator>().SetTrigger("isAttacked1");
             // Bar fill is the remaining fraction. Example: 55 of 110 hp gives 0.5.
-            playerImage.fillAmount = (float)hp / (float)startHp;
+            playerImage.fillAmount = hp / startHp;
 
             //相机重新回跟踪玩家
             Invoke("MovePlayer", 1f);
