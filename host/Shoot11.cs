@@ -194,7 +194,7 @@ namespace Host
         static void RegisterShoot11Prefabs()
         {
             foreach (var name in new[] { "bianpao1", "chazi11", "chazi22", "huanggua1", "luobo1", "qiezi1" })
-                Engine.RegisterPrefab("Shell/Player/" + name, () => Shoot11Shell(name).AddComponent<ShellMove1>().gameObject);
+                Engine.RegisterPrefab("Shell/Player/" + name, () => Shoot11Shell(name).AddComponent<PlayerShellMove>().gameObject);
             foreach (var name in new[] { "bianpao", "chazi1", "chazi2", "huanggua1", "luobo1", "qiezi1" })
                 Engine.RegisterPrefab("Shell/enemy/" + name, () => Shoot11Shell(name).AddComponent<EnemyShellMove>().gameObject);
             for (int i = 1; i <= 4; i++)

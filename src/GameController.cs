@@ -936,7 +936,7 @@ public class GameController : MonoBehaviour
 
 
 
-        // Adds to static lists on ShellMove1 and EnemyShellMove. Calling StartGame more than once
+        // Adds to static lists on PlayerShellMove and EnemyShellMove. Calling StartGame more than once
         // would add duplicate entries.
         ExplodeAdd();
     }
@@ -1151,15 +1151,15 @@ public class GameController : MonoBehaviour
         if (PlayerController._instance.hp <= 0)
         {
             ObjectInfo._instance.restGameBg.GetComponent<Image>().sprite = ObjectInfo._instance.stateArray[0];
-            GameInfo.num = 2;
-            MainScript.instance.result(GameInfo.num);
+            GameInfo.result = 2;
+            MainScript.instance.result(GameInfo.result);
             Umeng.Analytics.Event("userLose");
         }
         else if (EnemyController._instance.hp <= 0)
         {
             ObjectInfo._instance.restGameBg.GetComponent<Image>().sprite = ObjectInfo._instance.stateArray[1];
-            GameInfo.num = 1;
-            MainScript.instance.result(GameInfo.num);
+            GameInfo.result = 1;
+            MainScript.instance.result(GameInfo.result);
             Umeng.Analytics.Event("userWin");
         }
         ObjectInfo._instance.restGameBg.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -1404,15 +1404,15 @@ public class GameController : MonoBehaviour
     {
         if (player.name == "sunwukong")
         {
-            ShellMove1.explodeArray.Add(ObjectInfo._instance.sunBaozha);
+            PlayerShellMove.explodeArray.Add(ObjectInfo._instance.sunBaozha);
         }
         else if (player.name == "zhubajie")
         {
-            ShellMove1.explodeArray.Add(ObjectInfo._instance.zhuBaozha);
+            PlayerShellMove.explodeArray.Add(ObjectInfo._instance.zhuBaozha);
         }
         else
         {
-            ShellMove1.explodeArray.Add(ObjectInfo._instance.shaBaozha);
+            PlayerShellMove.explodeArray.Add(ObjectInfo._instance.shaBaozha);
         }
         if (enemy.name == "sunwukong")
         {

@@ -3,7 +3,7 @@ using LitJson;
 
 public class GameInfo
     {
-	public static int num = 0;
+	public static int result = 0;
 		public static int num1 = 0;
 		public static float moveTime = 2f;		//移动时间 ----当前   时长增大增加时长
 		/// <summary>

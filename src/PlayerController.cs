@@ -518,9 +518,9 @@ public class PlayerController : MonoBehaviour
                 shellList[i].transform.position = new Vector3(shootPos.transform.position.x, shootPos.transform.position.y, GameController._instance.player.transform.position.z);
                 shellList[i].transform.rotation = Quaternion.Euler(0, 0, 0);
 
-                // A fresh ShellMove1 is added on every reuse, so the same clone can collect
+                // A fresh PlayerShellMove is added on every reuse, so the same clone can collect
                 // several copies of it.
-                shellList[i].AddComponent<ShellMove1>();
+                shellList[i].AddComponent<PlayerShellMove>();
                 shellList[i].SetActive(true);
                 return;
             }

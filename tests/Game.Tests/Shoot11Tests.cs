@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.Equal(0, PlayerController._instance.hp);
             Assert.True(Play.Until(() => Shown("restGameBg: [lose]"), 1));
             Assert.True(Shown("leftHpImage: [hp] fill 0.00"));
-            Assert.Equal(2, GameInfo.num);
+            Assert.Equal(2, GameInfo.result);
         }
     }
 }

@@ -9,9 +9,9 @@ using Assets._Script;
 /// its flight path, and on trigger contact applies part-based damage, effects, sound and camera
 /// shake.
 /// </summary>
-public class ShellMove1 : MonoBehaviour {
+public class PlayerShellMove : MonoBehaviour {
 
-	public static ShellMove1 _instance;
+	public static PlayerShellMove _instance;
 
 	public float Power=10;
 	public float Angle=45;
