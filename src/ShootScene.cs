@@ -257,7 +257,7 @@ public class ShootScene: Windows {
 			}
 			// Input is accepted only while the countdown is between 1 and 19, so the first second
 			// of a turn ignores Enter.
-			if(0<timeTimer&&timeTimer<20&&isControllable){
+			if(0<timeTimer&&timeTimer<GameInfo.downTime&&isControllable){
 				base.addEventEnterBtn ();
 				if(!isControllable){
 					return;
